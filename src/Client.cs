@@ -5,11 +5,8 @@ using UnityEngine;
 using System.Text;
 using System.IO;
 using System.Security.Cryptography;
-using B83.Image.BMP;
-using BestHTTP;
 using NBidi;
 using OneSignalPush.MiniJSON;
-using AssemblyCSharp;
 using Stopwatch = System.Diagnostics.Stopwatch;
 public class Client : MonoBehaviour
 {
@@ -42,6 +39,7 @@ public class Client : MonoBehaviour
     public int PieNumber;
     public static string Ip = "http://game-api.example";
     public static string Port = ":2052/";
+    public static string StoreServer = "http://203.0.113.10:5000/";
     private string LastProductId;
     private string LastTokken;
     private string LastUsername;
@@ -291,7 +289,7 @@ public class Client : MonoBehaviour
     }
     public void GetGlobalBestPlayers(string Offcet, string Count, Action<RankPlayer[]> Callback)
     {
-        string url = "http://203.0.113.10:5000/top_ten/ranking/";
+        string url = StoreServer + "top_ten/ranking/";
 
         url = url + Offcet.ToString() + "/" + Count.ToString();
 
@@ -310,7 +308,7 @@ public class Client : MonoBehaviour
     }
     public void GetBestPlayers(string Count, string offcet, string Level, Action<RankPlayer[]> Callback)
     {
-        string url = "http://203.0.113.10:5000/top_ten";
+        string url = StoreServer + "top_ten";
 
         url = url + "/level/" + Level + "/" + offcet + "/" + Count.ToString();
 
@@ -398,7 +396,7 @@ public class Client : MonoBehaviour
     }
     public void GetStoreDetail(Action<string> Callback)
     {
-        string url = "http://203.0.113.10:5000/getStore";
+        string url = StoreServer + "getStore";
 
 
         UTF8Encoding encoding = new UTF8Encoding();

@@ -16,6 +16,7 @@ public class ImplantManager2 : MonoBehaviour {
 		Kasht, Bardasht
 	}
 	public static ImplantManager2 Instance;
+	protected virtual int AreaId { get { return 2; } }
 	private int SegmentCount;
 	public Segment[] segments;
 	private int SelectedSegment;
@@ -57,7 +58,7 @@ public class ImplantManager2 : MonoBehaviour {
 			TempFarmer = TempTransform.GetComponent<Farmer>();
 			TempFarmer.Id = i;
 			TempFarmer.IniPos = FarmerINIPos;
-			TempFarmer.FarmerFarmId = 2;
+			TempFarmer.FarmerFarmId = AreaId;
 			Farmers[i] = TempFarmer;
 			TempTransform.parent = FarmerRefrence;
 			TempTransform.localPosition = new Vector3(0,0,-0.2f);
@@ -67,7 +68,7 @@ public class ImplantManager2 : MonoBehaviour {
 	void OperationIni() {
 		Operations = new Queue<Operation>();
 	}
-	void Awake () {
+	protected virtual void Awake () {
 		Instance = this;
 	}
 
@@ -195,7 +196,7 @@ public class ImplantManager2 : MonoBehaviour {
 	}
 
 	void DashtFinished(int segmentId,int FarmId) {
-		if(FarmId == 2)
+		if(FarmId == AreaId)
 			BardashtOrder(segmentId);
 	}
 
@@ -203,7 +204,7 @@ public class ImplantManager2 : MonoBehaviour {
 	/// A farmer of this area freeing up takes one queued job, oldest first.
 	/// </summary>
 	void FarmerBocomeFree(int FarmId) {
-		if(FarmId == 2)
+		if(FarmId == AreaId)
 			OperationCheack();
 	}
 
@@ -223,7 +224,7 @@ public class ImplantManager2 : MonoBehaviour {
 	void OnFarmerReachToSegmentKasht(int segmentidd,int FarmID) {
 		// Farmer events are static and shared by every plot area. Only farmers tagged with area 2
 		// (set in FarmerIni) belong to this one.
-		if(FarmID == 2)
+		if(FarmID == AreaId)
 			for(int i =0 ; i < SegmentCount ; i++) {
 				if(segments[i].Id == segmentidd) {
 					segments[i].KashtFinished();
@@ -232,7 +233,7 @@ public class ImplantManager2 : MonoBehaviour {
 	}
 
 	void OnFarmerReachToSegmentBardasht(int segmentidd,int FarmId) {
-		if(FarmId == 2)
+		if(FarmId == AreaId)
 			for(int i =0 ; i < SegmentCount ; i++) {
 				if(segments[i].Id == segmentidd) {
 					segments[i].BardashtFinished();
@@ -241,7 +242,7 @@ public class ImplantManager2 : MonoBehaviour {
 	}
 
 	void OnFarmerSegmentBardashtFinished(int segmentid,int FarmID) {
-		if(FarmID == 2)
+		if(FarmID == AreaId)
 			for(int i = 0 ; i < SegmentCount ; i++) {
 				if(segments[i].Id == segmentid) {
 					segments[i].BardashtCompletlyFinished();
@@ -250,7 +251,7 @@ public class ImplantManager2 : MonoBehaviour {
 	}
 
 	void OnFarmerSegmentKAshtFinished(int segmentid,int FarmId) {
-		if(FarmId == 2)
+		if(FarmId == AreaId)
 			for(int i = 0 ; i < SegmentCount ; i++) {
 				if(segments[i].Id == segmentid) {
 					segments[i].KashCompletlyFinished();

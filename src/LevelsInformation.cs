@@ -1,4 +1,4 @@
-using Client;
+using static Client;
 using System;
 using System.Collections;
 using System.Diagnostics;

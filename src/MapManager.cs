@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Holoville.HOTween;
-using Holoville.HOTween.Plugins;
 using UnityEngine.UI;
 
 

@@ -1,8 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins;
 using UnityEngine.UI;
 
 

@@ -1,0 +1,299 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+/// <summary>
+/// The level's HUD canvas: top and bottom bars, pop-ups, goal panel, warehouse capacity, the
+/// repository panel that loads and sends the truck, settings (pause, restart, back) and the
+/// shop's buy confirmation.
+/// </summary>
+public class Hud_Manager : MonoBehaviour {
+	public static Hud_Manager Instance;
+
+	public GameObject UpHud;
+	public GameObject DownHud;
+	public GameObject PopUps;
+	public GameObject MoneyHud;
+	public GameObject SettingPanel;
+
+	public GoalItemPreview GoalPreview;
+	/// <summary>
+	/// Gold, silver and bronze time of the goal panel.
+	/// </summary>
+	public Text[] MedalTimes;
+	/// <summary>
+	/// Index 1 is the money icon.
+	/// </summary>
+	public Sprite[] Icons;
+	public Sprite SelverMedal;
+	public Sprite BronzeMedal;
+	public Sprite MetalMedal;
+
+	public Text RepositoryCapacity;
+	public GameObject RepoFullWarning;
+
+	/// <summary>
+	/// Rows come from PoolManager's repository pool; each has a Button, an "Icon" Image and a
+	/// "Count" Text, and is named after its product id.
+	/// </summary>
+	public GameObject RepositoryPanel;
+	public Transform RepositoryItems;
+	public RepositoryAnimationManager RepositoryAnimation;
+	public TruckHudMove Truck;
+	public Button SellButton;
+	public Text TruckSlots;
+	public Text TruckValue;
+	private List<RepositoryItem> WiredRows = new List<RepositoryItem>();
+
+	public RectTransform BuyConfirmation;
+	public Transform MoneyScreenRoot;
+	private Image BuyConf_But_Icon;
+	private Text BuyConf_Value;
+	private Text BuyConf_Title;
+	private Text BuyConf_Descrip;
+	private Image BuyConf_Image;
+	private PurchaseProduct BuyConf_SelectedProduct;
+
+	void Awake () {
+		Instance = this;
+	}
+
+	void Start () {
+		BuyConf_But_Icon = BuyConfirmation.FindChild("DiamondButtton").GetChild(1).GetComponent<Image>();
+		BuyConf_Value = BuyConfirmation.FindChild("DiamondButtton").GetChild(0).GetComponent<Text>();
+		BuyConf_Title = BuyConfirmation.FindChild("Back/Border/Title/Title").GetComponent<Text>();
+		BuyConf_Descrip = BuyConfirmation.FindChild("Description").GetComponent<Text>();
+		BuyConf_Image = BuyConfirmation.FindChild("Icone").GetComponent<Image>();
+	}
+
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
+			OnBackClicked();
+		}
+	}
+
+	public void DisableUpAndDownHuds() {
+		UpHud.SetActive(false);
+		DownHud.SetActive(false);
+	}
+
+	public void EnableUpAndDownHuds() {
+		UpHud.SetActive(true);
+		DownHud.SetActive(true);
+	}
+
+	public void DisablePopUpAndMoney() {
+		PopUps.SetActive(false);
+		MoneyHud.SetActive(false);
+	}
+
+	public void OpenMoneyScreen() {
+		DisableUpAndDownHuds();
+	}
+
+	public void CloseMoneyScreen() {
+		EnableUpAndDownHuds();
+	}
+
+	public Sprite GetIcon(int id) {
+		return Icons[id];
+	}
+
+	/// <summary>
+	/// Runs after GameGoal.InitializeGoal, which sets the medal times.
+	/// </summary>
+	public void ShowGoalTimes() {
+		int min, sec;
+		GameGoal.Instance.GetGoldenTimes(out min, out sec);
+		MedalTimes[0].text = min + ":" + sec.ToString("00");
+		GameGoal.Instance.GetSelverTimes(out min, out sec);
+		MedalTimes[1].text = min + ":" + sec.ToString("00");
+		GameGoal.Instance.GetBronzeTimes(out min, out sec);
+		MedalTimes[2].text = min + ":" + sec.ToString("00");
+	}
+
+	public void UpdateGoalItemPreviewPanel(int id, int count, bool fromTruck) {
+		GoalPreview.UpdateItem(id, count, fromTruck);
+	}
+
+	#region Warehouse
+	public void RepositoryCapacityUpdate(int current) {
+		RepositoryCapacity.text = current + "/" + Repository.Instance.GetCapacity();
+	}
+
+	public void RepoCapacityFull() {
+		RepoFullWarning.SetActive(true);
+		MyTime.IInvoke(() => { RepoFullWarning.SetActive(false); }, 1.5f);
+	}
+
+	public void ReposInfinity() {
+		RepositoryCapacity.text = "\u221E";
+	}
+
+	/// <summary>
+	/// Repository opens this with the game paused: one row per product in stock.
+	/// </summary>
+	public void OpenRepository(SortedList<int, int> products) {
+		PoolManager.Instance.Pool_OneProduct_ForRepository_Deactivator();
+		foreach (KeyValuePair<int, int> p in products) {
+			if (p.Value == 0)
+				continue;
+			Transform row = PoolManager.Instance.GetPool_OneProduct_ForRepository();
+			row.SetParent(RepositoryItems, false);
+			row.name = p.Key.ToString();
+			row.FindChild("Icon").GetComponent<Image>().sprite = ProductManager.Instance.GetProductImage(p.Key);
+			row.FindChild("Count").GetComponent<Text>().text = p.Value.ToString();
+			RepositoryItem item = row.GetComponent<RepositoryItem>();
+			item.PRoductID = p.Key;
+			// Pooled rows are reused, so each gets its listener once; it reads the row's id when tapped.
+			if (!WiredRows.Contains(item)) {
+				WiredRows.Add(item);
+				row.GetComponent<Button>().onClick.AddListener(() => { OnRepositoryItemClicked(item); });
+			}
+		}
+		UpdateTruck();
+		RepositoryPanel.SetActive(true);
+		RepositoryAnimation.PlayPlane(RepositoryAnimationManager.PlaneAnimationState.Updown);
+	}
+
+	/// <summary>
+	/// A row's tap moves one of its product from the warehouse into the truck, if the truck has room.
+	/// </summary>
+	void OnRepositoryItemClicked(RepositoryItem item) {
+		int id = item.PRoductID;
+		if (!Export.Instance.TrockCheak(id)) {
+			Export.Instance.truckisfull();
+			return;
+		}
+		if (!Repository.Instance.RegisterOutProduct(new int[] { id }))
+			return;
+		Export.Instance.RegisterOneProduct(id);
+		Export.Instance.ClickToregister();
+		int left = Repository.Instance.productCount(id);
+		item.transform.FindChild("Count").GetComponent<Text>().text = left.ToString();
+		if (left == 0)
+			item.gameObject.SetActive(false);
+		UpdateTruck();
+		if (Levels.Instance.GetSceneName() == "2" && Tutorial.Instance)
+			Tutorial.Instance.Level2_OnPart_39_SellProducst_clicked();
+	}
+
+	/// <summary>
+	/// What is loaded but not sold goes back to the warehouse, and the game resumes.
+	/// </summary>
+	public void OnCloseRepositoryClicked() {
+		Export.Instance.EmptyTheTruck();
+		RepositoryAnimation.PlayPlane(RepositoryAnimationManager.PlaneAnimationState.DownUp);
+		MyTime.IInvoke_Not_Global(() => { RepositoryPanel.SetActive(false); }, RepositoryAnimation.UpDown_Anim_Time);
+		Repository.Instance.CloseRepo();
+		AnbarAnimation.Instance.CloseTheDoor();
+		Pouse.Instance.ResumeLogic();
+	}
+
+	/// <summary>
+	/// The loaded truck leaves; it is paid and back (TrockReturn) after its travel time.
+	/// </summary>
+	public void OnSellClicked() {
+		if (Export.Instance.Sell()) {
+			Truck.StartTruck(Export.Instance.GetTravelTime(), Export.Instance.GetInTrockMoney());
+			SellButton.interactable = false;
+			OnCloseRepositoryClicked();
+		}
+	}
+
+	public void TrockReturn() {
+		SellButton.interactable = true;
+		UpdateTruck();
+	}
+
+	void UpdateTruck() {
+		TruckSlots.text = Export.Instance.GetCurrentOccupiedSlots() + "/" + Export.Instance.GetSlotsNumber();
+		TruckValue.text = Export.Instance.GetInTrockMoney().ToString();
+	}
+	#endregion
+
+	#region Settings
+	public void OnSettingClicked() {
+		AudioManager.Instance.ButtonDown();
+		SettingPanel.SetActive(true);
+		Pouse.Instance.PPouseLogic();
+	}
+
+	public void OnSettingCloseClicked() {
+		AudioManager.Instance.ButtonDown();
+		SettingPanel.SetActive(false);
+		Pouse.Instance.ResumeLogic();
+	}
+
+	/// <summary>
+	/// Plays the same level again: Levels.SceneName is left as it is.
+	/// </summary>
+	public void OnSettingReStartClicked() {
+		LoadScene("1");
+	}
+
+	/// <summary>
+	/// Back to the map, unless a tutorial has turned the back button off.
+	/// </summary>
+	public void OnBackClicked() {
+		if (Levels.BackBattonEnabled)
+			LoadScene("Map");
+	}
+
+	void LoadScene(string name) {
+		AudioManager.Instance.ButtonDown();
+		AudioManager.Instance.SavePlaybackTime();
+		// A pause would otherwise carry over into the next scene.
+		Time.timeScale = 1;
+		LoadingLEvel.LevelName = name;
+		Application.LoadLevel("Loading");
+	}
+	#endregion
+
+	#region Buy Confirmation
+	public void CreateBuyConfimation(Sprite buttonIcon, Sprite Icon, string value, string Desc, string title, PurchaseProduct Selectedpr) {
+		// The product is kept so the confirm button can finish the purchase later.
+		BuyConf_But_Icon.sprite = buttonIcon;
+		BuyConf_Descrip.text = Desc;
+		BuyConf_Image.sprite = Icon;
+		BuyConf_Title.text = title;
+		BuyConf_Value.text = value;
+		BuyConf_SelectedProduct = Selectedpr;
+		JuiceUp.Instance.Scale(BuyConfirmation, 1.2f, 0.5f, false);
+		Move.Instance.TweenfloatCAnvasGroupAlpha(BuyConfirmation.GetComponent<CanvasGroup>(), 0, 1f, 0.25f, false);
+		BuyConfirmation.gameObject.SetActive(true);
+	}
+
+	public void On_BuyConfirmationClicked() {
+		AudioManager.Instance.ButtonDown();
+		if (BuyConf_SelectedProduct.PurchacedConfirmed()) {
+			On_BuyConfirmationClicked_Confirmed();
+		}
+	}
+
+	/// <summary>
+	/// Saves the currency, then fades the panel out and closes the shop.
+	/// </summary>
+	public void On_BuyConfirmationClicked_Confirmed() {
+		MoneyManager.Instance.SaveCurrencyToDB();
+		CloseBuyConfirmation(true);
+	}
+
+	public void On_Buyconfirmation_Cancel_clicked() {
+		AudioManager.Instance.ButtonDown();
+		CloseBuyConfirmation(false);
+	}
+
+	void CloseBuyConfirmation(bool closeShop) {
+		CanvasGroup temp = BuyConfirmation.GetComponent<CanvasGroup>();
+		MyTime.IInvoke_Not_Global(() => {
+			BuyConfirmation.gameObject.SetActive(false);
+			temp.alpha = 1f;
+			BuyConfirmation.localScale = new Vector3(1, 1, 1);
+			if (closeShop)
+				MoneyScreenRoot.GetComponent<MoneyScreenManager>().MoneyScreenOkClecked();
+		}, 0.25f);
+		Move.Instance.TweenfloatCAnvasGroupAlpha(temp, 1f, 0f, 0.25f, false);
+	}
+	#endregion
+}

@@ -1,0 +1,37 @@
+// Stand-in for spine-unity's SkeletonAnimation (pre-3.5, global namespace): the component that owns a skeleton and
+// its AnimationState and advances the state by the scaled frame time. Nothing is drawn.
+using UnityEngine;
+
+public class SkeletonAnimation : MonoBehaviour {
+	public float timeScale = 1;
+	public bool loop;
+	public int SlotCount = 9;	// stand-in skeleton data: every skeleton has this many slots
+
+	Spine.AnimationState _state;
+	Spine.Skeleton _skeleton;
+
+	public Spine.AnimationState state { get { Init(); return _state; } }
+	public Spine.Skeleton skeleton { get { Init(); return _skeleton; } }
+
+	/// <summary>The current animation of track 0; setting it starts that animation (with `loop`).</summary>
+	public string AnimationName {
+		get { return state.CurrentName; }
+		set { state.SetAnimation(0, value, loop); }
+	}
+
+	// A clone copies the fields; its Awake gives it its own state and skeleton.
+	void Awake() {
+		_state = null;
+		Init();
+	}
+
+	void Init() {
+		if (_state != null) return;
+		_state = new Spine.AnimationState();
+		_skeleton = new Spine.Skeleton(SlotCount);
+	}
+
+	void Update() {
+		state.Update(Time.deltaTime * timeScale);
+	}
+}

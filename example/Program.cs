@@ -1,0 +1,32 @@
+// Stand-in for the Unity player: sets the server address and the save folder, registers the scenes,
+// loads build index 0, then passes on one player action a line from standard input.
+using System;
+using UnityEngine;
+
+static class Program
+{
+    static void Main(string[] args)
+    {
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            if (args[i] == "--save") Player.PersistentDataPath = args[i + 1];
+            if (args[i] == "--server")
+            {
+                var uri = new Uri(args[i + 1]);
+                Client.Ip = uri.Scheme + "://" + uri.Host;
+                Client.Port = ":" + uri.Port + uri.AbsolutePath;
+                Client.StoreServer = args[i + 1];
+            }
+        }
+        Scenes.RegisterAll();
+        Player.LoadLevel(0);
+        Player.Frame();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            Actions.Do(line, Console.Out);
+            // A few frames between actions, so a load the action started is complete before the next one.
+            if (Actions.Acts(line)) { Player.Frame(); Player.Frame(); }
+        }
+    }
+}

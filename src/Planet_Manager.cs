@@ -14,7 +14,7 @@ public class Planet_Manager : MonoBehaviour {
 		public int FactoryId;
 		public int IniLevel;
 		/// <summary>
-		/// Cost of reaching level 1, 2 and 3 (index level - 1).
+		/// Cost of reaching level 1, 2 and 3 (index level - 1); a factory at level 0 is not built yet.
 		/// </summary>
 		public int[] UpgradeCost;
 		public int Pos;
@@ -81,12 +81,13 @@ public class Planet_Manager : MonoBehaviour {
 	/// <summary>
 	/// slot indexes the factory's products. The inputs are taken from the warehouse at once (the
 	/// missing ones are shown instead, and nothing is taken); the product arrives there after the
-	/// production time of the workshop's production level. A busy factory ignores the tap.
+	/// production time of the workshop's production level. A busy factory, or one not built yet
+	/// (level 0), ignores the tap.
 	/// </summary>
 	public void OnProductClicked(int pos, int slot) {
 		int i = IndexAtPos(pos);
 		FactoryPlaces[pos].FindChild("Products").gameObject.SetActive(false);
-		if (Busy[i])
+		if (Busy[i] || FactoryLevel[i] == 0)
 			return;
 		int product = Factories[i].Products[slot];
 		List<int> missing;

@@ -29,10 +29,29 @@ public static class Actions
                 Player.KeyDown(KeyCode.Escape);
                 Player.Frame();
                 break;
-            case "wait": Player.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "show": output.Write(Show(arg)); break;
             case "scene": output.WriteLine(Player.LoadedScene); break;
             default: output.WriteLine("unknown action: " + line); break;
+        }
+    }
+
+    /// <summary>
+    /// Set by the example when it talks to a server: `wait` then also lets that much real time pass (one frame a
+    /// Player.FrameDelta), as on a device, so the server's answers arrive in it; otherwise (and in tests) the frames
+    /// run at once.
+    /// </summary>
+    public static bool RealTime;
+
+    static void Wait(float seconds)
+    {
+        if (!RealTime) { Player.Run(seconds); return; }
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int n = 1; n <= (int)System.Math.Ceiling(seconds / Player.FrameDelta - 1e-3); n++)
+        {
+            Player.Frame();
+            int ahead = (int)(n * Player.FrameDelta * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
     }
 
@@ -135,7 +154,9 @@ public static class Actions
         sb.Append(' ', depth * 2).Append(t.name).Append(number);
         if (t.GetComponent<Text>() is Text text) sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
         if (t.GetComponent<InputField>() is InputField field) sb.Append(" input=\"").Append(field.text).Append('"');
-        if (t.GetComponent<Image>() is Image image && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
+        // A disabled Image is not drawn; a material (the technology screen's grey) follows the sprite in braces.
+        if (t.GetComponent<Image>() is Image image && image.enabled && image.sprite != null)
+            sb.Append(" [").Append(image.sprite.name).Append(']').Append(image.material != null ? " {" + image.material.name + "}" : "");
         if (t.GetComponent<Button>() is Button button) sb.Append(Tappable(button) ? " <button>" : " <button off>");
         sb.AppendLine();
         WriteAll(Children(t), depth + 1, sb);

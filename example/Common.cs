@@ -54,8 +54,11 @@ public static class Common
         Btn("Add", go, add);
     }
 
-    /// <summary>The shop (MoneyScreenManager): coin packs for diamonds and diamond packs for money; hidden after its first silent load.</summary>
-    public static MoneyScreenManager Shop(GameObject waiting)
+    /// <summary>
+    /// The shop (MoneyScreenManager): coin packs for diamonds, with cash the level's cash packs for diamonds, and diamond
+    /// packs for money; hidden after its first silent load.
+    /// </summary>
+    public static MoneyScreenManager Shop(GameObject waiting, bool cash = false)
     {
         GameObject root = Node("MoneyScreen", null, typeof(CanvasGroup));
         var shop = root.AddComponent<MoneyScreenManager>();
@@ -63,6 +66,7 @@ public static class Common
         shop.ProductForPurchase = (RectTransform)Resources.Load<Transform>(ProductPrefabPath);
         shop.SelectionColor = Color.yellow;
         shop.CoineStore = shop.DiamondStore = true;
+        shop.MoneyStore = cash;
         shop.defoultActive = PurchaseProduct.PurchaseType.Tooman_To_Diamond;
         shop.InGameLoading = waiting;
         foreach (string count in new[] { "MoneyCount", "CoinCount", "AlmasCount" })

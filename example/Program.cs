@@ -16,6 +16,7 @@ static class Program
                 Client.Ip = uri.Scheme + "://" + uri.Host;
                 Client.Port = ":" + uri.Port + uri.AbsolutePath;
                 Client.StoreServer = args[i + 1];
+                Actions.RealTime = true;   // its answers take real time: so does `wait`
             }
         }
         Scenes.RegisterAll();

@@ -20,7 +20,8 @@ public static class SceneMap
         mm.mapClip = new AudioClip { name = "map", length = 60 };
         mm.InGameLoading = waiting;
         mm.LevelPrefab = Resources.Load<Transform>(LevelPrefabPath);
-        mm.Medals = new[] { Spr("medal_none"), Spr("medal_bronze"), Spr("medal_silver"), Spr("medal_gold") };
+        // Indexed by the saved level status: 1 finished without a medal, 2 bronze, 3 silver, 4 gold (End_G_P_M).
+        mm.Medals = new[] { Spr("medal_none"), Spr("medal_metal"), Spr("medal_bronze"), Spr("medal_silver"), Spr("medal_gold") };
         mm.Season_4_Icon = Array.ConvertAll(Seasons, s => Spr("icon_" + s));
 
         GameObject backs = Node("Backgrounds", map), trucks = Node("Trucks", map);
@@ -171,7 +172,8 @@ public static class SceneMap
         return account;
     }
 
-    static void Leaderboard()
+    /// <summary>The leaderboard (LeaderBoradsScreen), also on the level's results page.</summary>
+    public static LeaderBoradsScreen Leaderboard()
     {
         GameObject root = Node("Leaderboard", null);
         var board = root.AddComponent<LeaderBoradsScreen>();
@@ -182,13 +184,14 @@ public static class SceneMap
         {
             GameObject row1 = Node("Row_" + (i + 1), board.Tab1Root), row2 = Node("Row_" + (i + 1), board.Tab2Root);
             board.Tab1Names[i] = Txt("Name", row1); board.Tab1Times[i] = Txt("Time", row1);
-            board.Tab2Names[i] = Txt("Name", row2); board.Tab2Times[i] = Txt("Time", row2);
+            board.Tab2Names[i] = Txt("Name", row2); board.Tab2Times[i] = Txt("Score", row2);
         }
         board.LevelRankText = Txt("LevelRank", root);
         board.GlobalRankText = Txt("GlobalRank", root);
         Btn("LevelTab", root, board.OnTab1Clicked);
         Btn("OverallTab", root, board.OnTab2Clicked);
         Btn("Close", root, board.OnCloseClicked);
+        return board;
     }
 
     /// <summary>The farmer characters (CharecterStore), the panel MapManager.CharceterRoot opens.</summary>
@@ -203,8 +206,8 @@ public static class SceneMap
             GameObject farmer = Node("Farmer_" + (i + 1), root);
             var c = store.Charecters[i] = farmer.AddComponent<CharecterPrefab>();
             c.ID = i + 1;
-            c.MainState = Img("Main", farmer).gameObject;
-            c.IsSelected = Off(Img("Selected", farmer).gameObject);
+            c.MainState = Img("Main", farmer, Spr("farmer_" + c.ID)).gameObject;
+            c.IsSelected = Off(Img("Selected", farmer, Spr("farmer_" + c.ID + "_selected")).gameObject);
             c.ButtonText = Txt("Text", Btn("Button", farmer, c.OnButtonClicked).gameObject);
         }
         Btn("Close", root, store.OnCloseClicked);

@@ -10,7 +10,15 @@ public static class Scenes
         Player.RegisterScene("MainMenu", SceneMenu.Build);
         Player.RegisterScene("Map", SceneMap.Build);
         Player.RegisterScene("Credits", SceneCredits.Build);
+        Player.RegisterScene("Workshop", SceneWorkshop.Build);
+        Player.RegisterScene("Technology", SceneTechnology.Build);
+        Player.RegisterScene("1", SceneLevel.Build);
         Player.RegisterPrefab(SceneMap.LevelPrefabPath, SceneMap.LevelPrefab);
         Player.RegisterPrefab(Common.ProductPrefabPath, Common.ProductPrefab);
+        PrefabsLevel.Register();
+        Player.RegisterPrefab(SceneTechnology.FactoryPrefabPath, SceneTechnology.FactoryPrefab);
+        Player.RegisterPrefab(SceneTechnology.RowPrefabPath + 1, () => SceneTechnology.RowPrefab(1));
+        Player.RegisterPrefab(SceneTechnology.RowPrefabPath + 2, () => SceneTechnology.RowPrefab(2));
+        Player.RegisterPrefab(SceneTechnology.RowPrefabPath + 3, () => SceneTechnology.RowPrefab(3));
     }
 }

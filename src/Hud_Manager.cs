@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The level's HUD canvas: top and bottom bars, pop-ups, goal panel, warehouse capacity, the
@@ -33,8 +34,8 @@ public class Hud_Manager : MonoBehaviour {
 	public GameObject RepoFullWarning;
 
 	/// <summary>
-	/// Rows come from PoolManager's repository pool; each has a Button, an "Icon" Image and a
-	/// "Count" Text, and is named after its product id.
+	/// Rows come from PoolManager's repository pool; each has a Button (loads one), an "Icon"
+	/// Image, a "Count" Text and an "All" Button (loads all of it), and is named after its product id.
 	/// </summary>
 	public GameObject RepositoryPanel;
 	public Transform RepositoryItems;
@@ -43,6 +44,11 @@ public class Hud_Manager : MonoBehaviour {
 	public Button SellButton;
 	public Text TruckSlots;
 	public Text TruckValue;
+	/// <summary>
+	/// One Button per truck slot (as many as the largest truck has), each with an "Icon" Image and
+	/// a "Count" Text; a tap takes one product of that slot back to the warehouse.
+	/// </summary>
+	public Transform TruckItems;
 	private List<RepositoryItem> WiredRows = new List<RepositoryItem>();
 
 	public RectTransform BuyConfirmation;
@@ -59,6 +65,8 @@ public class Hud_Manager : MonoBehaviour {
 	}
 
 	void Start () {
+		// The level's shop builds its packs here, as the map's and the main menu's do in their Start.
+		MoneyScreenRoot.GetComponent<MoneyScreenManager>().Ini();
 		BuyConf_But_Icon = BuyConfirmation.FindChild("DiamondButtton").GetChild(1).GetComponent<Image>();
 		BuyConf_Value = BuyConfirmation.FindChild("DiamondButtton").GetChild(0).GetComponent<Text>();
 		BuyConf_Title = BuyConfirmation.FindChild("Back/Border/Title/Title").GetComponent<Text>();
@@ -134,6 +142,13 @@ public class Hud_Manager : MonoBehaviour {
 	/// Repository opens this with the game paused: one row per product in stock.
 	/// </summary>
 	public void OpenRepository(SortedList<int, int> products) {
+		ShowRows(products);
+		UpdateTruck();
+		RepositoryPanel.SetActive(true);
+		RepositoryAnimation.PlayPlane(RepositoryAnimationManager.PlaneAnimationState.Updown);
+	}
+
+	void ShowRows(SortedList<int, int> products) {
 		PoolManager.Instance.Pool_OneProduct_ForRepository_Deactivator();
 		foreach (KeyValuePair<int, int> p in products) {
 			if (p.Value == 0)
@@ -145,37 +160,43 @@ public class Hud_Manager : MonoBehaviour {
 			row.FindChild("Count").GetComponent<Text>().text = p.Value.ToString();
 			RepositoryItem item = row.GetComponent<RepositoryItem>();
 			item.PRoductID = p.Key;
-			// Pooled rows are reused, so each gets its listener once; it reads the row's id when tapped.
+			// Pooled rows are reused, so each gets its listeners once; they read the row's id when tapped.
 			if (!WiredRows.Contains(item)) {
 				WiredRows.Add(item);
-				row.GetComponent<Button>().onClick.AddListener(() => { OnRepositoryItemClicked(item); });
+				row.GetComponent<Button>().onClick.AddListener(() => { LoadTruck(item.PRoductID, 1); });
+				row.FindChild("All").GetComponent<Button>().onClick.AddListener(() => { LoadTruck(item.PRoductID, Repository.Instance.productCount(item.PRoductID)); });
 			}
 		}
-		UpdateTruck();
-		RepositoryPanel.SetActive(true);
-		RepositoryAnimation.PlayPlane(RepositoryAnimationManager.PlaneAnimationState.Updown);
 	}
 
 	/// <summary>
-	/// A row's tap moves one of its product from the warehouse into the truck, if the truck has room.
+	/// Moves count of a product from the warehouse into the truck, if the truck has room for all
+	/// of them (its capacity, and a slot of that product with room or enough free slots).
 	/// </summary>
-	void OnRepositoryItemClicked(RepositoryItem item) {
-		int id = item.PRoductID;
-		if (!Export.Instance.TrockCheak(id)) {
+	void LoadTruck(int id, int count) {
+		if (!Export.Instance.TrockCheak(id, count)) {
 			Export.Instance.truckisfull();
 			return;
 		}
-		if (!Repository.Instance.RegisterOutProduct(new int[] { id }))
+		if (!Repository.Instance.RegisterOutProduct(Enumerable.Repeat(id, count).ToArray()))
 			return;
-		Export.Instance.RegisterOneProduct(id);
+		Export.Instance.RegisterAllProduct(id, count);
 		Export.Instance.ClickToregister();
-		int left = Repository.Instance.productCount(id);
-		item.transform.FindChild("Count").GetComponent<Text>().text = left.ToString();
-		if (left == 0)
-			item.gameObject.SetActive(false);
+		ShowRows(Repository.Instance.GetREpositoryProdoct());
 		UpdateTruck();
 		if (Levels.Instance.GetSceneName() == "2" && Tutorial.Instance)
 			Tutorial.Instance.Level2_OnPart_39_SellProducst_clicked();
+	}
+
+	/// <summary>
+	/// A truck slot's tap: one of its products goes back to the warehouse.
+	/// </summary>
+	public void OnTruckSlotClicked(int slot) {
+		int id = Export.Instance.GetProductsList()[slot][0];
+		Export.Instance.RegisterOutOneProduct(slot);
+		Repository.Instance.RegisterProduct(id, true);
+		ShowRows(Repository.Instance.GetREpositoryProdoct());
+		UpdateTruck();
 	}
 
 	/// <summary>
@@ -209,6 +230,15 @@ public class Hud_Manager : MonoBehaviour {
 	void UpdateTruck() {
 		TruckSlots.text = Export.Instance.GetCurrentOccupiedSlots() + "/" + Export.Instance.GetSlotsNumber();
 		TruckValue.text = Export.Instance.GetInTrockMoney().ToString();
+		List<List<int>> slots = Export.Instance.GetProductsList();
+		for (int i = 0; i < TruckItems.childCount; i++) {
+			Transform slot = TruckItems.GetChild(i);
+			slot.gameObject.SetActive(i < slots.Count);
+			if (i < slots.Count) {
+				slot.FindChild("Icon").GetComponent<Image>().sprite = ProductManager.Instance.GetProductImage(slots[i][0]);
+				slot.FindChild("Count").GetComponent<Text>().text = slots[i].Count.ToString();
+			}
+		}
 	}
 	#endregion
 

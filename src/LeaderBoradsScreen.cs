@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Leaderboard window: tab 1 is the level's board around the player, tab 2 the overall board.
+/// Leaderboard window: tab 1 is the level's board around the player (best times), tab 2 the overall
+/// board (scores).
 /// Like LevelsInformation it hides itself in Awake, so it must start active. Each tab downloads
 /// once until its DownloadComplete flag is cleared. Client calls back only on success, so a
 /// download still missing after TimeOut seconds shows the connection error.
@@ -84,19 +85,20 @@ public class LeaderBoradsScreen : MonoBehaviour
     void OnTab1Downloaded(Client.RankPlayer[] players, string myRank, int index)
     {
         Tab1DownloadComplete = true;
-        ShowRows(Tab1Names, Tab1Times, players);
+        ShowRows(Tab1Names, Tab1Times, players, true);
         SetLevelRank(int.Parse(myRank));
     }
 
     void OnTab2Downloaded(Client.RankPlayer[] players, string myRank, int index)
     {
         Tab2DownloadComplete = true;
-        ShowRows(Tab2Names, Tab2Times, players);
+        ShowRows(Tab2Names, Tab2Times, players, false);
         SetGlobalRank(int.Parse(myRank));
     }
 
-    // Times are whole seconds, shown as mm:ss (125 → 02:05); rows past the list are blank.
-    void ShowRows(Text[] names, Text[] times, Client.RankPlayer[] players)
+    // Times are whole seconds, shown as mm:ss (125 → 02:05); an overall score is shown as it is;
+    // rows past the list are blank.
+    void ShowRows(Text[] names, Text[] times, Client.RankPlayer[] players, bool asTime)
     {
         for (int i = 0; i < names.Length; i++)
         {
@@ -104,7 +106,7 @@ public class LeaderBoradsScreen : MonoBehaviour
             {
                 int sec = (int)float.Parse(players[i].Time);
                 names[i].text = players[i].Name;
-                times[i].text = string.Format("{0:00}:{1:00}", sec / 60, sec % 60);
+                times[i].text = asTime ? string.Format("{0:00}:{1:00}", sec / 60, sec % 60) : sec.ToString();
             }
             else
             {

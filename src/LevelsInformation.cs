@@ -67,8 +67,9 @@ public class LevelsInformation : MonoBehaviour
     public void CreateLevel(int id, int Min, int Sec)
     {
         // The watch is created here, so Update cannot run before CreateLevel has been called at
-        // least once.
+        // least once. Each opening waits for its own answer.
         watch = new Stopwatch();
+        IsONLINE = false;
         // GlobalTime(-1, -1) also blanks the best player name and both ranks, so stale values from
         // the last level are cleared.
         GlobalTime(-1, -1);

@@ -32,7 +32,9 @@ public static class Common
         Audio();
         Node("Money", null, typeof(MoneyManager));
         Node("Tweens", null, typeof(JuiceUp), typeof(Move));
-        GameObject waiting = Off(Node("Waiting", null, typeof(Image)));
+        // The waiting overlay: kept on in the scene file, hidden by its Deactivator at the first frame; its icon turns.
+        GameObject waiting = Node("Waiting", null, typeof(Image), typeof(Deactivator));
+        Node("Spinner", waiting, typeof(Image), typeof(LoaderRotator));
         GameObject purchase = Node("Purchase", null, typeof(Purchase), typeof(AudioSource));
         var pm = purchase.AddComponent<PurchaseManager>();
         pm.audiosource = purchase.GetComponent<AudioSource>();
@@ -50,6 +52,7 @@ public static class Common
         var counter = go.AddComponent<CurrencyPreivew>();
         counter.kind = kind;
         Text value = Txt("Value", go);
+        value.gameObject.AddComponent<_3DigitSeperator>();
         counter.CoinText = counter.DiamondText = counter.MoneyText = value;
         Btn("Add", go, add);
     }

@@ -2,7 +2,7 @@
 // (four farms of four plots, each farm bought at its sign; the seed bar; three factory places with their product
 // slots; the builders; the warehouse), the HUD (cash and currency counters, warehouse capacity, the goal panel with
 // the medal times, the clock, settings, the factory card, the warehouse panel with the truck, the results page),
-// the weather, the shop and the leaderboard. Levels' Start joins them (the level tutorials are not in this scene).
+// the weather, the shop and the leaderboard. Levels' Start joins them; the level tutorials are built by Tutorials.Level.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +13,7 @@ public static class SceneLevel
     public static void Build()
     {
         GameObject waiting = Common.Services();
-        Node("Main Camera", null, typeof(Camera));
+        Node("Main Camera", null, typeof(Camera), typeof(CameraMove));
         GameObject world = Node("Level", null);
         var levels = world.AddComponent<Levels>();
         Node("Products", null, typeof(ProductManager));
@@ -155,6 +155,7 @@ public static class SceneLevel
         error.ErrorText = Txt("Text", error.gameObject);
 
         levels.Repository = repo; levels.Goal = goal; levels.EndPage = end; levels.FactoryPopup = popup;
+        Tutorials.Level();
     }
 
     static RectTransform Anchor(string name, GameObject parent, float y)

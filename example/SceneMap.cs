@@ -1,6 +1,6 @@
 // Stand-in for the Unity scene file "Map": the four seasons with their 120 level buttons (made by MapManager from
 // the level prefab below), the level card, the account window, the leaderboard, the shop, the characters and the
-// prompts (special offer, rate us, share).
+// prompts (special offer, rate us, share); the map's tutorials are built by Tutorials.Map.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,6 +91,7 @@ public static class SceneMap
         mm.Share.ShareText = "A farm and factory game: com.example.farmfactory";
         Btn("Share", mm.Share.gameObject, mm.Share.OnShareClicked);
         Btn("Close", mm.Share.gameObject, mm.Share.OnCloseClicked);
+        Tutorials.Map();
     }
 
     static ScrollRectSnap Snap(GameObject scroll, int points)

@@ -27,6 +27,14 @@ public class Builder_Manager : MonoBehaviour {
 		PoolManager.Instance.FillPool_Builder(BuilderPrefab);
 	}
 
+	/// <summary>
+	/// The HUD's hire button: one more builder for the rest of the level (level 2 starts with none,
+	/// and its tutorial's step 32 has the player hire one).
+	/// </summary>
+	public void AddBuilder() {
+		FreeBuilders++;
+	}
+
 	public bool CheakBuilderCount() {
 		return FreeBuilders > 0;
 	}

@@ -72,6 +72,8 @@ public class Levels : MonoBehaviour {
 	}
 
 	void Start () {
+		// The camera pan's bounds (CameraMove on the main camera) come from the camera size.
+		CameraMove.camHalfHeight = Camera.main.orthographicSize; CameraMove.camHalfWidth = CameraMove.camHalfHeight * Camera.main.aspect;
 		// The catalogue comes first: everything below reads it. It holds every product the level
 		// names, and InitializeArray adds their inputs.
 		List<int> ids = new List<int>(Info.IniSeeds);
@@ -110,6 +112,10 @@ public class Levels : MonoBehaviour {
 				Tutorial.Instance.StartLevel2_30_Tutorial();
 			else if (SceneName == "3" && DataBase.GetInt(DataBase.Keys.LevelTutorial3) == 0)
 				Tutorial.Instance.StartLevelTutorial3_60();
+			else
+				// As the map does: a level with no tutorial to show drops it, so the hooks that check
+				// Tutorial.Instance (the results' steps of level 1 among them) skip it.
+				Destroy(Tutorial.Instance.gameObject);
 		}
 	}
 

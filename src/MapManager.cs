@@ -189,7 +189,8 @@ public class MapManager : MonoBehaviour {
             }
         }
         else
-            if (Tutorial.Instance) Destroy(Tutorial.Instance.gameObject);
+            // Kept when the second map tutorial starts below: a Destroy here would end it that same frame.
+            if (Tutorial.Instance && (DataBase.GetInt(DataBase.Keys.MapTutorial_2) != 0 || tempint + 1 != 3)) Destroy(Tutorial.Instance.gameObject);
 
 
 

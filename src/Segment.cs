@@ -54,11 +54,16 @@ public class Segment : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The plant grows for the plants level's time (game time), then waits to be harvested.
+	/// The plant grows for the plants level's time (game time), then waits to be harvested. On level
+	/// 1, farm 2's ripe crop (planted at tutorial step 14) unlocks step 15's Ok.
 	/// </summary>
 	public void KashCompletlyFinished() {
 		state = State.Growing;
-		MyTime.IInvoke(() => { state = State.WaitingToBardasht; }, UpgradeManager.PlantsGetVelocity(UpgradeManager.PlantsCurrentLevel));
+		MyTime.IInvoke(() => {
+			state = State.WaitingToBardasht;
+			if (FarmId == 2 && Levels.Instance.GetSceneName() == "1" && Tutorial.Instance)
+				Tutorial.Instance.Level_OnPart_15_dialog2_ActivateButton();
+		}, UpgradeManager.PlantsGetVelocity(UpgradeManager.PlantsCurrentLevel));
 	}
 
 	public void StartBardasht(int farmerId) {

@@ -31,11 +31,14 @@ namespace GameServer
         const string Store = "1:1000:5:0\n2:2000:10:0\n3:3500:20:0\n4:8000:50:10\n5:15000:100:0\n6:28000:200:0\n7:50000:400:0";
 
         readonly List<Account> accounts = new List<Account>();
-        readonly List<string> log = new List<string>();   // purchase logs and shopping records
+        readonly List<string> log = new List<string>();   // purchase logs, shopping records and coin uploads
         HttpListener listener;
         Thread thread;
 
         public int Port { get; }
+
+        /// <summary>What the server kept so far: purchase logs, shopping records, coin uploads (for tests).</summary>
+        public string[] Received { get { lock (log) return log.ToArray(); } }
 
         public Server(int port) { Port = port; }
 
@@ -168,6 +171,7 @@ namespace GameServer
                 if ((a = Find(Str(b, "id"))) == null) return Fail(404);
                 a.Coins = int.Parse(p[1]);
                 a.Diamonds = int.Parse(p[2]);
+                lock (log) log.Add("set_gold_diamond " + a.Id + " " + a.Coins + " " + a.Diamonds);
                 return Ok(new { status = 200 });
             }
             if (path == "set_character_bought")
@@ -178,7 +182,7 @@ namespace GameServer
             }
             if (p[0] == "shopping")   // shopping/<package id>
             {
-                log.Add("shopping " + Str(b, "id") + " " + p[1]);
+                lock (log) log.Add("shopping " + Str(b, "id") + " " + p[1]);
                 return Ok(new { status = 200 });
             }
             if (path == "get_time")
@@ -187,7 +191,7 @@ namespace GameServer
                 return Ok(new { status = false });   // never valid: the purchase check stays in force
             if (path == "V1/purchase_log")
             {
-                log.Add(Str(b, "log"));
+                lock (log) log.Add(Str(b, "log"));
                 return Ok(new { status = 200 });
             }
             return Fail(404);

@@ -8,7 +8,7 @@ using System.Linq;
 /// repository panel that loads and sends the truck, settings (pause, restart, back) and the
 /// shop's buy confirmation.
 /// </summary>
-public class Hud_Manager : MonoBehaviour {
+public class Hud_Manager : BuyConfirmationScreen {
 	public static Hud_Manager Instance;
 
 	public GameObject UpHud;
@@ -51,14 +51,7 @@ public class Hud_Manager : MonoBehaviour {
 	public Transform TruckItems;
 	private List<RepositoryItem> WiredRows = new List<RepositoryItem>();
 
-	public RectTransform BuyConfirmation;
 	public Transform MoneyScreenRoot;
-	private Image BuyConf_But_Icon;
-	private Text BuyConf_Value;
-	private Text BuyConf_Title;
-	private Text BuyConf_Descrip;
-	private Image BuyConf_Image;
-	private PurchaseProduct BuyConf_SelectedProduct;
 
 	void Awake () {
 		Instance = this;
@@ -66,12 +59,7 @@ public class Hud_Manager : MonoBehaviour {
 
 	void Start () {
 		// The level's shop builds its packs here, as the map's and the main menu's do in their Start.
-		MoneyScreenRoot.GetComponent<MoneyScreenManager>().Ini();
-		BuyConf_But_Icon = BuyConfirmation.FindChild("DiamondButtton").GetChild(1).GetComponent<Image>();
-		BuyConf_Value = BuyConfirmation.FindChild("DiamondButtton").GetChild(0).GetComponent<Text>();
-		BuyConf_Title = BuyConfirmation.FindChild("Back/Border/Title/Title").GetComponent<Text>();
-		BuyConf_Descrip = BuyConfirmation.FindChild("Description").GetComponent<Text>();
-		BuyConf_Image = BuyConfirmation.FindChild("Icone").GetComponent<Image>();
+		IniBuyConfirmation(MoneyScreenRoot.GetComponent<MoneyScreenManager>());
 	}
 
 	void Update () {
@@ -280,50 +268,4 @@ public class Hud_Manager : MonoBehaviour {
 	}
 	#endregion
 
-	#region Buy Confirmation
-	public void CreateBuyConfimation(Sprite buttonIcon, Sprite Icon, string value, string Desc, string title, PurchaseProduct Selectedpr) {
-		// The product is kept so the confirm button can finish the purchase later.
-		BuyConf_But_Icon.sprite = buttonIcon;
-		BuyConf_Descrip.text = Desc;
-		BuyConf_Image.sprite = Icon;
-		BuyConf_Title.text = title;
-		BuyConf_Value.text = value;
-		BuyConf_SelectedProduct = Selectedpr;
-		JuiceUp.Instance.Scale(BuyConfirmation, 1.2f, 0.5f, false);
-		Move.Instance.TweenfloatCAnvasGroupAlpha(BuyConfirmation.GetComponent<CanvasGroup>(), 0, 1f, 0.25f, false);
-		BuyConfirmation.gameObject.SetActive(true);
-	}
-
-	public void On_BuyConfirmationClicked() {
-		AudioManager.Instance.ButtonDown();
-		if (BuyConf_SelectedProduct.PurchacedConfirmed()) {
-			On_BuyConfirmationClicked_Confirmed();
-		}
-	}
-
-	/// <summary>
-	/// Saves the currency, then fades the panel out and closes the shop.
-	/// </summary>
-	public void On_BuyConfirmationClicked_Confirmed() {
-		MoneyManager.Instance.SaveCurrencyToDB();
-		CloseBuyConfirmation(true);
-	}
-
-	public void On_Buyconfirmation_Cancel_clicked() {
-		AudioManager.Instance.ButtonDown();
-		CloseBuyConfirmation(false);
-	}
-
-	void CloseBuyConfirmation(bool closeShop) {
-		CanvasGroup temp = BuyConfirmation.GetComponent<CanvasGroup>();
-		MyTime.IInvoke_Not_Global(() => {
-			BuyConfirmation.gameObject.SetActive(false);
-			temp.alpha = 1f;
-			BuyConfirmation.localScale = new Vector3(1, 1, 1);
-			if (closeShop)
-				MoneyScreenRoot.GetComponent<MoneyScreenManager>().MoneyScreenOkClecked();
-		}, 0.25f);
-		Move.Instance.TweenfloatCAnvasGroupAlpha(temp, 1f, 0f, 0.25f, false);
-	}
-	#endregion
 }

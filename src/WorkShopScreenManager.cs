@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// levels are 1 to 4; a vehicle left behind is held at 4 and the new one starts at 1, as
 /// UpgradeManager's initializers rebuild them.
 /// </summary>
-public class WorkShopScreenManager : MonoBehaviour
+public class WorkShopScreenManager : BuyConfirmationScreen
 {
     public static WorkShopScreenManager Instance;
 
@@ -16,13 +16,6 @@ public class WorkShopScreenManager : MonoBehaviour
     public Text RepositoryLevel, RepositoryCost, BuilderLevel, BuilderCost, PlantsLevel, PlantsCost, ProductionLevel, ProductionCost;
 
     public MoneyScreenManager Moneyroot;
-    public RectTransform BuyConfirmation;
-    Image BuyConf_Image;
-    Image BuyConf_But_Icon;
-    Text BuyConf_Descrip;
-    Text BuyConf_Value;
-    Text BuyConf_Title;
-    PurchaseProduct BuyConf_SelectedProduct;
 
     void Awake()
     {
@@ -31,12 +24,7 @@ public class WorkShopScreenManager : MonoBehaviour
 
     void Start()
     {
-        Moneyroot.Ini();
-        BuyConf_But_Icon = BuyConfirmation.FindChild("DiamondButtton").GetChild(1).GetComponent<Image>();
-        BuyConf_Value = BuyConfirmation.FindChild("DiamondButtton").GetChild(0).GetComponent<Text>();
-        BuyConf_Title = BuyConfirmation.FindChild("Back/Border/Title/Title").GetComponent<Text>();
-        BuyConf_Descrip = BuyConfirmation.FindChild("Description").GetComponent<Text>();
-        BuyConf_Image = BuyConfirmation.FindChild("Icone").GetComponent<Image>();
+        IniBuyConfirmation(Moneyroot);
         Refresh();
     }
 
@@ -259,56 +247,5 @@ public class WorkShopScreenManager : MonoBehaviour
         AudioManager.Instance.SavePlaybackTime();
         LoadingLEvel.LevelName = "Map";
         Application.LoadLevel("Loading");
-    }
-
-    //--------------------Buy Confimation (the shop's diamond trades, as on the map)
-
-    public void CreateBuyConfimation(Sprite buttonIcon, Sprite Icon, string value, string Desc, string title, PurchaseProduct Selectedpr)
-    {
-        BuyConf_But_Icon.sprite = buttonIcon;
-        BuyConf_Descrip.text = Desc;
-        BuyConf_Image.sprite = Icon;
-        BuyConf_Title.text = title;
-        BuyConf_Value.text = value;
-        BuyConf_SelectedProduct = Selectedpr;
-        JuiceUp.Instance.Scale(BuyConfirmation, 1.2f, 0.5f, false);
-        Move.Instance.TweenfloatCAnvasGroupAlpha(BuyConfirmation.GetComponent<CanvasGroup>(), 0, 1f, 0.25f, false);
-        BuyConfirmation.gameObject.SetActive(true);
-    }
-
-    public void On_BuyConfirmationClicked()
-    {
-        AudioManager.Instance.ButtonDown();
-        if (BuyConf_SelectedProduct.PurchacedConfirmed())
-        {
-            On_BuyConfirmationClicked_Confirmed();
-        }
-    }
-
-    // Saves the currency, then fades the confirmation out and closes the shop.
-    public void On_BuyConfirmationClicked_Confirmed()
-    {
-        MoneyManager.Instance.SaveCurrencyToDB();
-        HideConfirmation(true);
-    }
-
-    public void On_Buyconfirmation_Cancel_clicked()
-    {
-        AudioManager.Instance.ButtonDown();
-        HideConfirmation(false);
-    }
-
-    void HideConfirmation(bool closeShop)
-    {
-        var temp = BuyConfirmation.GetComponent<CanvasGroup>();
-        MyTime.IInvoke_Not_Global(() =>
-        {
-            BuyConfirmation.gameObject.SetActive(false);
-            temp.alpha = 1f;
-            BuyConfirmation.localScale = new Vector3(1, 1, 1);
-            if (closeShop)
-                Moneyroot.MoneyScreenOkClecked();
-        }, 0.25f);
-        Move.Instance.TweenfloatCAnvasGroupAlpha(temp, 1f, 0f, 0.25f, false);
     }
 }

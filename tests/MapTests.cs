@@ -13,28 +13,26 @@ using Xunit;
 public class MapTests : SceneTest
 {
     const string Spring = "Map/Seasons/Spring/LevelScroll/Panel/Levels_1/Level(Clone)#";
-    static readonly string Ip = Client.Ip, Port = Client.Port, Store = Client.StoreServer;
     static readonly HttpClient Http = new HttpClient();
-    GameServer.Server server;
     TcpListener silent;
     string url;
 
     public override void Dispose()
     {
-        server?.Stop();
         silent?.Stop();
-        Client.Ip = Ip; Client.Port = Port; Client.StoreServer = Store;
         base.Dispose();
     }
 
     /// <summary>Points Client at a free local port with the server stand-in, or with a server that never answers.</summary>
     void Serve(string kind = "server")
     {
-        int port = GameServer.Server.FreePort();
-        if (kind == "server") (server = new GameServer.Server(port)).Start();
-        if (kind == "silent") (silent = new TcpListener(System.Net.IPAddress.Loopback, port)).Start();
-        url = "http://127.0.0.1:" + port + "/";
-        Client.Ip = "http://127.0.0.1"; Client.Port = ":" + port + "/"; Client.StoreServer = url;
+        if (kind == "server") StartServer();
+        if (kind == "silent")
+        {
+            (silent = new TcpListener(System.Net.IPAddress.Loopback, 0)).Start();
+            PointClientAt(((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+        }
+        url = Client.StoreServer;
     }
 
     /// <summary>An account on the server (another device's player) with its best times; returns its id.</summary>
@@ -81,13 +79,6 @@ public class MapTests : SceneTest
         StartGame();
         Play("click Menu/Start", "wait 3");
         Assert.Equal("Map", Player.LoadedScene);
-    }
-
-    /// <summary>Frames until the server's answer has done its part (the answer comes on real time).</summary>
-    static void Until(Func<bool> done, string what)
-    {
-        for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 5000; Thread.Sleep(5)) Player.Frame();
-        Assert.True(done(), "not reached: " + what);
     }
 
     static bool Shown(string path) { return Actions.Find(path) != null; }
@@ -279,8 +270,8 @@ public class MapTests : SceneTest
             Until(() => Shown("Account/Login/Error"), expected);
             Assert.Equal(message(expected), TextOf("Account/Login/Error"));
         }
-        server.Stop();
-        server = null;
+        Server.Stop();
+        Server = null;
         Play("click Account/Login/Button");
         Until(() => Shown("Account/Login/Error"), "no server");
         Assert.Equal(message("خطا در برقراری ارتباط"), TextOf("Account/Login/Error"));

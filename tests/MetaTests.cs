@@ -16,27 +16,10 @@ using Keys = DataBase.Keys;
 public class MetaTests : SceneTest
 {
     const string Tech = "Technology/FactoryTech/FirstCulumnScrollVew/Panel/";
-    readonly GameServer.Server server;
-    readonly string ip = Client.Ip, port = Client.Port, store = Client.StoreServer, username = RegisterManager.username;
 
     public MetaTests()
     {
-        int free = GameServer.Server.FreePort();
-        server = new GameServer.Server(free);
-        server.Start();
-        Client.Ip = "http://127.0.0.1";
-        Client.Port = ":" + free + "/";
-        Client.StoreServer = "http://127.0.0.1:" + free + "/";
-    }
-
-    public override void Dispose()
-    {
-        server.Stop();
-        Client.Ip = ip;
-        Client.Port = port;
-        Client.StoreServer = store;
-        RegisterManager.username = username;
-        base.Dispose();
+        StartServer();
     }
 
     static void Save(Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
@@ -49,14 +32,6 @@ public class MetaTests : SceneTest
         StartGame();
         Play("click Menu/Start", "wait 3");
         Assert.Equal("Map", Player.LoadedScene);
-    }
-
-    /// <summary>Frames in real time until done() holds (server answers arrive on other threads).</summary>
-    static bool Until(Func<bool> done, int ms)
-    {
-        var watch = Stopwatch.StartNew();
-        while (!done() && watch.ElapsedMilliseconds < ms) { Player.Frame(); Thread.Sleep(2); }
-        return done();
     }
 
     /// <summary>The card of level 31, the first of summer: the requirement shown, or "" when Start shows.</summary>
@@ -138,7 +113,7 @@ public class MetaTests : SceneTest
         ToMap();
         Play("click Map/Account", "wait 1", "type Account/Login/Username/InputField farmer1", "type Account/Login/Email/InputField farmer1@example.com",
             "type Account/Login/Password/InputField secret", "click Account/Login/Button");
-        Assert.True(Until(() => Saved(Keys.Username) != "-1", 5000), "not registered");
+        Until(() => Saved(Keys.Username) != "-1", "registered");
         Play("wait 2", "click Map/Characters", "wait 1");
         Assert.Equal("500", TextOf("CharacterStore/Farmer_2/Button/Text"));
         int before = Log.Count;
@@ -147,7 +122,7 @@ public class MetaTests : SceneTest
         Assert.Equal("500", TextOf("Map/Coins/Value"));
         Assert.Equal("500", Saved(Keys.Coins));
         // set_character_bought answers {"status":200} for a known account (Client prints the answer).
-        Assert.True(Until(() => Log.Skip(before).Any(l => l.Contains("\"status\":200")), 5000), "the server was not told");
+        Until(() => Log.Skip(before).Any(l => l.Contains("\"status\":200")), "the server told");
         NoErrors();
     }
 
@@ -169,7 +144,9 @@ public class MetaTests : SceneTest
     {
         Player.LoadLevel("Map");
         Player.Run(1.2f);
-        if (waitForOffer) Until(() => Shown("SpecialOffer"), 150);
+        // The offer waits for the server's answer; the other prompts show at once.
+        for (var clock = Stopwatch.StartNew(); waitForOffer && !Shown("SpecialOffer") && clock.ElapsedMilliseconds < 150; Thread.Sleep(2))
+            Player.Frame();
         return new[] { "SpecialOffer", "RateUs", "SharePrompt" }.FirstOrDefault(Shown) ?? "";
     }
 

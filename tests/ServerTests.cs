@@ -8,43 +8,20 @@ using Xunit;
 /// <summary>Client's server calls against the server stand-in, started here on a free local port.</summary>
 public class ServerTests : GameTest
 {
-    readonly GameServer.Server server;
-    readonly int port = GameServer.Server.FreePort();
-    readonly string ip = Client.Ip, portSetting = Client.Port, storeServer = Client.StoreServer, username = RegisterManager.username;
     readonly Client client;
 
     public ServerTests()
     {
-        server = new GameServer.Server(port);
-        server.Start();
-        Client.Ip = "http://127.0.0.1";
-        Client.Port = ":" + port + "/";
-        Client.StoreServer = "http://127.0.0.1:" + port + "/";
+        StartServer();
         client = Add<Client>("Client");
         client.Pie = "test-key";
         client.PieNumber = 3;
     }
 
-    public override void Dispose()
-    {
-        server.Stop();
-        Client.Ip = ip;
-        Client.Port = portSetting;
-        Client.StoreServer = storeServer;
-        RegisterManager.username = username;
-        base.Dispose();
-    }
-
     /// <summary>Frames until the callback has set its result (WWW runs on the thread pool, so real time is the limit).</summary>
     static T Await<T>(Func<T> result) where T : class
     {
-        var watch = Stopwatch.StartNew();
-        while (result() == null && watch.ElapsedMilliseconds < 5000)
-        {
-            Player.Frame();
-            Thread.Sleep(1);
-        }
-        Assert.True(result() != null, "no answer within 5 s");
+        Until(() => result() != null);
         return result();
     }
 

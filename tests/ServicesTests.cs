@@ -20,34 +20,19 @@ using Xunit;
 public class ServicesTests : SceneTest
 {
     const string Level1 = "Map/Seasons/Spring/LevelScroll/Panel/Levels_1/Level(Clone)#1";
-    readonly GameServer.Server server = new GameServer.Server(GameServer.Server.FreePort());
-    readonly string ip = Client.Ip, portSetting = Client.Port, storeServer = Client.StoreServer;
-    readonly float frameDelta = Player.FrameDelta;
     TcpListener listener;
 
     public ServicesTests()
     {
-        server.Start();
-        Client.Ip = "http://127.0.0.1";
-        Client.Port = ":" + server.Port + "/";
-        Client.StoreServer = "http://127.0.0.1:" + server.Port + "/";
+        StartServer();
         UnityAnalytics.Calls.Clear();
         OneSignal.Tags.Clear();
     }
 
     public override void Dispose()
     {
-        server.Stop();
         listener?.Stop();
-        Client.Ip = ip; Client.Port = portSetting; Client.StoreServer = storeServer;
-        Player.FrameDelta = frameDelta;
         base.Dispose();
-    }
-
-    static void Until(Func<bool> done, Action meanwhile = null)
-    {
-        for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 10000; Thread.Sleep(2)) { meanwhile?.Invoke(); Player.Frame(); }
-        Assert.True(done(), "not within 10 s");
     }
 
     static string GcmMessage { get { return (string)typeof(GCM).GetField("extraMessage", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); } }
@@ -198,15 +183,15 @@ public class ServicesTests : SceneTest
         string id = Account(out Client client);
         client.SetUserDiamondCoin("1500", "20", id);
         client.SetTransaction(id, "Diamonds_A");
-        Until(() => server.Received.Length == 2);
-        Assert.Equal(new[] { "set_gold_diamond 1 1500 20", "shopping 1 Diamonds_A" }, server.Received.OrderBy(l => l));
+        Until(() => Server.Received.Length == 2);
+        Assert.Equal(new[] { "set_gold_diamond 1 1500 20", "shopping 1 Diamonds_A" }, Server.Received.OrderBy(l => l));
         // A server that takes each request and hangs up: the first try and its two retries, then the error is saved.
         Client.Port = ":" + Listener() + "/";
         client.SetTransaction(id, "Diamonds_B");
         int tries = 0;
         Action hangUp = () => { while (listener.Pending()) { listener.AcceptTcpClient().Close(); tries++; } };
         string saved = Path.Combine(SaveDir, "Log.txt");
-        Until(() => File.Exists(saved), hangUp);
+        Until(() => File.Exists(saved), meanwhile: hangUp);
         Player.Run(1f);
         hangUp();
         Assert.Equal(3, tries);
@@ -220,9 +205,9 @@ public class ServicesTests : SceneTest
         StartGame();
         StoreEvents.OnMarketPurchase(Purchase._3_HUND_COIN_PACK, "3",
             new Dictionary<string, string> { { "purchaseToken", "test-token" }, { "orderId", "test-order" } });
-        Until(() => server.Received.Length == 2);
-        Assert.Contains(server.Received, l => l.Contains("orderId: test-order purchaseToken: test-token ID: Diamonds_C"));
-        Assert.Contains(server.Received, l => l.Contains("Error in PUrchasing Item") && l.Contains("PAckageId: Diamonds_C"));
+        Until(() => Server.Received.Length == 2);
+        Assert.Contains(Server.Received, l => l.Contains("orderId: test-order purchaseToken: test-token ID: Diamonds_C"));
+        Assert.Contains(Server.Received, l => l.Contains("Error in PUrchasing Item") && l.Contains("PAckageId: Diamonds_C"));
         // Nothing was bought: no analytics transaction, no purchase tag (SetBuyAPackage has no caller anyway).
         Assert.Equal(new[] { "StartSDK YOUR_UNITY_ANALYTICS_PROJECT_ID" }, UnityAnalytics.Calls);
         Assert.Empty(OneSignal.Tags);

@@ -18,38 +18,10 @@ public class ShopTests : SceneTest
 {
     const string Packs = "MoneyScreen/FirstCulumnScrollVew/Packages";
     const string ErrorToast = "[toast] خطا در تراکنش، با پشتیبانی تماس بگیرید";
-    readonly int port = GameServer.Server.FreePort();
-    readonly GameServer.Server server;
-    readonly string ip = Client.Ip, portSetting = Client.Port, storeServer = Client.StoreServer;
 
     public ShopTests()
     {
-        server = new GameServer.Server(port);
-        server.Start();
-        Client.Ip = "http://127.0.0.1";
-        Client.Port = ":" + port + "/";
-        Client.StoreServer = "http://127.0.0.1:" + port + "/";
-    }
-
-    public override void Dispose()
-    {
-        server.Stop();
-        Client.Ip = ip;
-        Client.Port = portSetting;
-        Client.StoreServer = storeServer;
-        base.Dispose();
-    }
-
-    /// <summary>Frames in real time until done, as a player waits for the server (WWW runs on the thread pool).</summary>
-    static void Until(Func<bool> done, int ms = 10000)
-    {
-        var watch = Stopwatch.StartNew();
-        while (!done() && watch.ElapsedMilliseconds < ms)
-        {
-            Player.Frame();
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), "not within " + ms + " ms");
+        StartServer();
     }
 
     static bool Waiting { get { return Player.Roots.Find(g => g.name == "Waiting").activeSelf; } }
@@ -233,7 +205,7 @@ public class ShopTests : SceneTest
         {
             Client.Port = ":" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
             Play("click Menu/Shop");
-            Until(() => !Waiting, 12000);
+            Until(() => !Waiting, ms: 12000);
             Play("wait 0.5");
             Assert.Contains("[toast] خطا در اتصال به شبکه", Log);
             Assert.Equal(6, ShownPacks());

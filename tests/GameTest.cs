@@ -41,10 +41,13 @@ public abstract class GameTest : IDisposable
         Client.StoreServer = "http://127.0.0.1:" + port + "/";
     }
 
-    /// <summary>Frames in real time until done holds (the server's answers come on the thread pool).</summary>
+    /// <summary>
+    /// Frames at the player's pace until done holds: the server's answers come on the thread pool in real time, and the
+    /// game's own time-outs count game time.
+    /// </summary>
     protected static void Until(Func<bool> done, string what = "the answer", int ms = 10000, Action meanwhile = null)
     {
-        for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < ms; Thread.Sleep(2))
+        for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < ms; Thread.Sleep((int)(Player.FrameDelta * 1000)))
         {
             meanwhile?.Invoke();
             Player.Frame();

@@ -135,7 +135,7 @@ public class MapTests : SceneTest
         Finished((2, 125));
         ToMap();
         Play("click Map/Seasons/Spring/Button", "wait 1", "click " + Spring + "1");
-        Until(() => TextOf("Card/Global/GlobalRank") == "2", "the ranks");
+        Until(() => TextOf("Card/Global/GlobalRank") == "2" && TextOf("Card/Global/BestPlayer") != "-", "the ranks and the best player");
         Assert.Equal("0205", Digits("Card/LocalTime"));
         Assert.Equal("rival01", TextOf("Card/Global/BestPlayer"));
         Assert.Equal("0140", Digits("Card/Global/BestTime"));

@@ -7,18 +7,21 @@ static class Program
 {
     static void Main(string[] args)
     {
+        // The server is on this machine (the stand-in's default port) unless --server names another address.
+        string server = "http://127.0.0.1:2052/";
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--save") Player.PersistentDataPath = args[i + 1];
             if (args[i] == "--server")
             {
-                var uri = new Uri(args[i + 1]);
-                Client.Ip = uri.Scheme + "://" + uri.Host;
-                Client.Port = ":" + uri.Port + uri.AbsolutePath;
-                Client.StoreServer = args[i + 1];
+                server = args[i + 1];
                 Actions.RealTime = true;   // its answers take real time: so does `wait`
             }
         }
+        var uri = new Uri(server);
+        Client.Ip = uri.Scheme + "://" + uri.Host;
+        Client.Port = ":" + uri.Port + uri.AbsolutePath;
+        Client.StoreServer = server;
         Scenes.RegisterAll();
         Player.LoadLevel(0);
         Player.Frame();

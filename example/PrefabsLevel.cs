@@ -1,5 +1,6 @@
 // Stand-in for the prefab assets of the level scene: those loaded from Resources (Farmer/<id>, one per character;
-// Weather_<season>) and those the scene's inspector fields point at (plants, builder, pooled rows and icons).
+// Weather_<season>) and those the scene's inspector fields point at (plants, builder, pooled rows and icons, the poof,
+// the cash and diamond pop-ups).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,6 +42,9 @@ public static class PrefabsLevel
         Player.RegisterPrefab(Path + "PickUpAnim", () => Node("PickUpAnim", null));
         Player.RegisterPrefab(Path + "PickUpClick", () => Node("PickUpClick", null));
         Player.RegisterPrefab(Path + "Incoming", () => Node("Incoming", null));
+        Player.RegisterPrefab(Path + "Poof", () => Node("Poof", null, typeof(SkeletonAnimation)));
+        Player.RegisterPrefab(Path + "MoneyUp", () => { GameObject g = Node("MoneyUp", null); Txt("Value", g); return g; });
+        Player.RegisterPrefab(Path + "DiamondUp", () => { GameObject g = Node("DiamondUp", null); Txt("Value", g); return g; });
         for (int inputs = 1; inputs <= 3; inputs++) { int n = inputs; Player.RegisterPrefab(Path + "Recipe" + n, () => Recipe(n)); }
     }
 

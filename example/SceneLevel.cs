@@ -19,6 +19,9 @@ public static class SceneLevel
         Node("Products", null, typeof(ProductManager));
         GameObject objects = Node("Objects", null);
         GameObject export = Node("Export", null, typeof(AudioSource), typeof(Export));
+        var ex = export.GetComponent<Export>();
+        ex.Clip_CarGo = new AudioClip { name = "car_go", length = 4 }; ex.Clip_CarCame = new AudioClip { name = "car_came", length = 3 };
+        ex.Clip_out = ex.Clip_Full = ex.Clip_Register = new AudioClip { name = "tick", length = 1 };
         var pause = Node("Pause", null, typeof(AudioSource)).AddComponent<Pouse>();
         pause.Import = pause.GetComponent<AudioSource>();
         pause.EXport = export.GetComponent<AudioSource>();
@@ -102,6 +105,31 @@ public static class SceneLevel
         var alarm = Node("Alarm", hud).AddComponent<FactoryAlarm>();
         alarm.ItemPrefab = PrefabsLevel.Load("Missing");
         GameObject noBuilder = Off(Txt("NoBuilder", hud, "No free builder").gameObject);
+
+        // The power-ups (PowerUpManager) on their board: the time freeze and the endless warehouse; a tap opens the
+        // dialog (the game pauses), Buy pays two diamonds, Cancel closes it. Each one's parent goes when it is used.
+        var power = Node("PowerUps", h.DownHud).AddComponent<PowerUpManager>();
+        power.GameTime = clock;
+        power.Takhteback = new[] { Img("Board", power.gameObject).gameObject, Off(Img("BoardOne", power.gameObject).gameObject) };
+        power.PowerUps = new RectTransform[2];
+        power.Glow = new GameObject[2];
+        for (int k = 0; k < 2; k++)
+        {
+            int index = k;
+            Button b = Btn("Button", Node(k == 0 ? "Freeze" : "Warehouse", power.gameObject), () => power.Clecked(index));
+            power.PowerUps[k] = (RectTransform)b.transform;
+            power.Glow[k] = Off(Node("Glow", b.gameObject));
+        }
+        power.FrozenIcons = new[] { Off(Node("Frozen", clock.gameObject)), Off(Node("Frost", hud)) };
+        Img("Fill", power.FrozenIcons[0]);
+        power.InfinityAnbarLogo = Off(Img("Infinity", h.UpHud).gameObject);
+        power.OkScreenRoot = Off(Node("PowerUp", hud));
+        power.Title = Txt("Title", power.OkScreenRoot);
+        power.Discription = Txt("Description", power.OkScreenRoot);
+        power.LogoImage = Img("Logo", power.OkScreenRoot);
+        power.OkScreen_Time_Logo = Spr("time_machine"); power.OkScreen_Anbar_Logo = Spr("magic_warehouse");
+        power.Cost = Txt("Cost", Btn("Buy", power.OkScreenRoot, power.OnBuyButtonClicked).gameObject);
+        Btn("Cancel", power.OkScreenRoot, power.OnCancelClicked);
         End_G_P_M end = ResultsPage(hud, anchors, world, objects);
 
         // The world: farms, seeds, warehouse, factories, builders.
@@ -109,7 +137,9 @@ public static class SceneLevel
         levels.Farms = new[] { (ImplantManager2)Farm(world, 2, typeof(ImplantManager2)),
             (ImplantManager2)Farm(world, 3, typeof(ImplantManager3)), (ImplantManager2)Farm(world, 4, typeof(ImplantManager4)) };
         Seeds(world);
-        Node("AnBar", world, typeof(SkeletonAnimation), typeof(AnbarAnimation)).transform.position = new Vector3(42, 0, 0);
+        var door = Node("AnBar", world, typeof(SkeletonAnimation)).AddComponent<AnbarAnimation>();
+        door.transform.position = new Vector3(42, 0, 0);
+        door.Idle = "idle"; door.Tap = "tap"; door.Open = "open"; door.Close = "close";
         Repository repo = Warehouse(world, hud);
         var pm = Node("Factories", world).AddComponent<Planet_Manager>();
         pm.InfoPopup = popup;
@@ -141,6 +171,12 @@ public static class SceneLevel
         pool.OneProductPrefab = PrefabsLevel.Load("Row");
         pool.Product_0 = PrefabsLevel.Load("Recipe1"); pool.Product_1 = PrefabsLevel.Load("Recipe2"); pool.Product_2 = PrefabsLevel.Load("Recipe3");
         pool.SeedsPlanetCount = 4; pool.PickUpCount = 1; pool.OneProduct_Repo_count = 4; pool.ProductsCount = 2;
+        // The poof (EffectManager) and the pop-ups over the cash and diamond counters.
+        pool.PoolEffectPrefab = PrefabsLevel.Load("Poof"); pool.PoolEffectCount = 2;
+        pool.MoneyUppingPrefab = PrefabsLevel.Load("MoneyUp"); pool.DiamondUppingPrefab = PrefabsLevel.Load("DiamondUp"); pool.MAndDUppingC = 2;
+        pool.MoneyUppingPArent = h.MoneyHud.transform.FindChild("Cash");
+        pool.DiamondUppingPArent = h.MoneyHud.transform.FindChild("Diamonds");
+        Node("Effects", null, typeof(EffectManager));
 
         var weather = Node("Weather", null).AddComponent<Weather_Manager>();
         weather.SeasonBack = Node("Background", null).AddComponent<SpriteRenderer>();

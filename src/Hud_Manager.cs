@@ -5,8 +5,8 @@ using System.Linq;
 
 /// <summary>
 /// The level's HUD canvas: top and bottom bars, pop-ups, goal panel, warehouse capacity, the
-/// repository panel that loads and sends the truck, settings (pause, restart, back) and the
-/// shop's buy confirmation.
+/// repository panel that loads and sends the truck, settings (pause, restart, back), the cash and
+/// diamond pop-ups and the shop's buy confirmation.
 /// </summary>
 public class Hud_Manager : BuyConfirmationScreen {
 	public static Hud_Manager Instance;
@@ -60,6 +60,28 @@ public class Hud_Manager : BuyConfirmationScreen {
 	void Start () {
 		// The level's shop builds its packs here, as the map's and the main menu's do in their Start.
 		IniBuyConfirmation(MoneyScreenRoot.GetComponent<MoneyScreenManager>());
+		// Each change of cash or diamonds pops up over its counter.
+		PoolManager.Instance.FillPool_MoneyAndDiamond_Upping();
+		MoneyManager.MoneyIncreased += MoneyUp; MoneyManager.MoneyDecreased += MoneyDown;
+		MoneyManager.DiamondIncreased += DiamondUp; MoneyManager.DiamondDecreased += DiamondDown;
+	}
+
+	void OnDestroy () {
+		MoneyManager.MoneyIncreased -= MoneyUp; MoneyManager.MoneyDecreased -= MoneyDown;
+		MoneyManager.DiamondIncreased -= DiamondUp; MoneyManager.DiamondDecreased -= DiamondDown;
+	}
+
+	void MoneyUp(int value) { PopUp(PoolManager.Instance.GetPool_MoneyUpping(), "+" + value); }
+	void MoneyDown(int value) { PopUp(PoolManager.Instance.GetPool_MoneyUpping(), "-" + value); }
+	void DiamondUp(int value) { PopUp(PoolManager.Instance.GetPool_DiamondUpping(), "+" + value); }
+	void DiamondDown(int value) { PopUp(PoolManager.Instance.GetPool_DiamondUpping(), "-" + value); }
+
+	/// <summary>
+	/// A pooled pop-up shows the change for a second of real time (also while paused), then goes back to its pool.
+	/// </summary>
+	void PopUp(Transform popUp, string value) {
+		popUp.FindChild("Value").GetComponent<Text>().text = value;
+		MyTime.IInvoke_Not_Global(() => { popUp.gameObject.SetActive(false); }, 1f);
 	}
 
 	void Update () {

@@ -113,10 +113,11 @@ public class Planet_Manager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// level is the level to reach (1 to 3), priced by the level's data.
+	/// level is the level to reach (1 to 3), priced by the level's data. FactoryInfo asks for the
+	/// next level's cost at level 3 too, where there is none: 0, which it does not show.
 	/// </summary>
 	public int GetFactoryUpgradeCost(int factoryId, int level) {
-		return Factories[Index(factoryId)].UpgradeCost[level - 1];
+		return level > 3 ? 0 : Factories[Index(factoryId)].UpgradeCost[level - 1];
 	}
 
 	public string GetFactoryName(int factoryId) {
@@ -141,7 +142,7 @@ public class Planet_Manager : MonoBehaviour {
 
 	/// <summary>
 	/// Called after the payment; a builder walks to the factory, which is busy until he gets there
-	/// and then has its level raised.
+	/// and then has its level raised, with a poof.
 	/// </summary>
 	public void UpgradeAFactory(int factoryId, bool byDiamond) {
 		int i = Index(factoryId);
@@ -149,6 +150,7 @@ public class Planet_Manager : MonoBehaviour {
 		Builder_Manager.Instance.SendBuilder(Factories[i].Pos, () => {
 			FactoryLevel[i]++;
 			Busy[i] = false;
+			EffectManager.Instance.Poof(FactoryPlaces[Factories[i].Pos].position);
 			if (Levels.Instance.GetSceneName() == "2" && Tutorial.Instance && DataBase.GetInt(DataBase.Keys.LevelTutorial2) == 0)
 				Tutorial.Instance.StartLevel2_35_Tutorial();
 		});

@@ -13,13 +13,9 @@ public class InLevelTests : SceneTest
     /// <summary>A player past the tutorials (as LevelTests).</summary>
     public InLevelTests()
     {
-        DataBase.SetInt(DataBase.Keys.MapTutorial_1, 1);
-        foreach (var key in new[] { DataBase.Keys.LevelTutorial1, DataBase.Keys.LevelTutorial2, DataBase.Keys.LevelTutorial3 })
-            DataBase.SetInt(key, 1);
+        PastTheTutorials();
     }
 
-    static void Save(DataBase.Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
-    static bool Shown(string path) { return Actions.Find(path) != null; }
     static string Cash { get { return TextOf("HUD/Money/Cash/Value"); } }
     static string Diamonds { get { return TextOf("HUD/Money/Diamonds/Value"); } }
     static bool Tappable(string path) { return Find(path).GetComponent<Button>().interactable; }
@@ -30,9 +26,7 @@ public class InLevelTests : SceneTest
     /// <summary>A save with the first n levels finished with gold.</summary>
     static void Finished(int n)
     {
-        Save(DataBase.Keys.LevelsStatus, string.Concat(Enumerable.Range(0, 120).Select(i => (i < n ? "4" : "0") + ",")));
-        Save(DataBase.Keys.LevelTimeStatue, string.Concat(Enumerable.Range(0, 120).Select(i => (i < n ? "60" : "3599") + ",")));
-        Save(DataBase.Keys.CurrentLevel, n.ToString());
+        Finished(Enumerable.Repeat((4, 60), n).ToArray());
     }
 
     /// <summary>

@@ -9,32 +9,13 @@ public class LevelTests : SceneTest
     const string Spring = "Map/Seasons/Spring/LevelScroll/Panel/Levels_1/Level(Clone)#";
     const string Results = "HUD/ENDGoalPreview/";
 
-    /// <summary>A player past the tutorials (another issue puts them in these scenes).</summary>
+    /// <summary>A player past the tutorials.</summary>
     public LevelTests()
     {
-        DataBase.SetInt(DataBase.Keys.MapTutorial_1, 1);
-        foreach (var key in new[] { DataBase.Keys.LevelTutorial1, DataBase.Keys.LevelTutorial2, DataBase.Keys.LevelTutorial3 })
-            DataBase.SetInt(key, 1);
+        PastTheTutorials();
     }
 
-    static string Saved(DataBase.Keys key) { return DataBase.GetSecureString(key, MainMenu.FinalAppleId); }
-    static void Save(DataBase.Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
-    static bool Shown(string path) { return Actions.Find(path) != null; }
     static string Sprite(string path) { return Find(path).GetComponent<Image>().sprite.name; }
-
-    /// <summary>A save whose first levels are finished with these statuses (4 gold, 3 silver, 2 bronze) and best times.</summary>
-    static void Finished(params (int status, int time)[] levels)
-    {
-        string[] status = new string[120], times = new string[120];
-        for (int i = 0; i < 120; i++)
-        {
-            status[i] = i < levels.Length ? levels[i].status.ToString() : "0";
-            times[i] = i < levels.Length ? levels[i].time.ToString() : "3599";
-        }
-        Save(DataBase.Keys.LevelsStatus, string.Join(",", status) + ",");
-        Save(DataBase.Keys.LevelTimeStatue, string.Join(",", times) + ",");
-        Save(DataBase.Keys.CurrentLevel, levels.Length.ToString());
-    }
 
     /// <summary>From the main menu through the map and level k's card into the level.</summary>
     void StartLevel(int k)

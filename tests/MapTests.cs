@@ -49,23 +49,7 @@ public class MapTests : SceneTest
         return JsonDocument.Parse(answer.Content.ReadAsStringAsync().Result).RootElement;
     }
 
-    static void Save(DataBase.Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
-    static string Saved(DataBase.Keys key) { return DataBase.GetSecureString(key, MainMenu.FinalAppleId); }
 
-    /// <summary>The save of a player past the map's first tutorial who finished levels 1..n with these medals and times.</summary>
-    static void Finished(params (int medal, int time)[] levels)
-    {
-        string[] status = new string[120], times = new string[120];
-        for (int i = 0; i < 120; i++)
-        {
-            status[i] = i < levels.Length ? levels[i].medal.ToString() : "0";
-            times[i] = i < levels.Length ? levels[i].time.ToString() : "3599";
-        }
-        Save(DataBase.Keys.LevelsStatus, string.Join(",", status) + ",");
-        Save(DataBase.Keys.LevelTimeStatue, string.Join(",", times) + ",");
-        Save(DataBase.Keys.CurrentLevel, levels.Length.ToString());
-        DataBase.SetInt(DataBase.Keys.MapTutorial_1, 1);
-    }
 
     static void Registered(string id, string name)
     {
@@ -81,7 +65,6 @@ public class MapTests : SceneTest
         Assert.Equal("Map", Player.LoadedScene);
     }
 
-    static bool Shown(string path) { return Actions.Find(path) != null; }
 
     /// <summary>The board's filled rows as "name value|...".</summary>
     static string Board(string tab, string value)

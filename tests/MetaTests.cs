@@ -22,10 +22,7 @@ public class MetaTests : SceneTest
         StartServer();
     }
 
-    static void Save(Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
-    static string Saved(Keys key) { return DataBase.GetSecureString(key, MainMenu.FinalAppleId); }
     static string Visual(string text) { return NBidi.NBidi.LogicalToVisual(text); }
-    static bool Shown(string path) { return Actions.Find(path) != null; }
 
     void ToMap()
     {

@@ -46,7 +46,6 @@ public class ServicesTests : SceneTest
         return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
-    static void Save(DataBase.Keys key, string value) { DataBase.SetSecureString(key, value, MainMenu.FinalAppleId); }
 
     /// <summary>Frames until the call has answered through the callback it was handed.</summary>
     static T Answer<T>(Action<Action<T>> call)

@@ -8,7 +8,6 @@ public class TutorialTests : SceneTest
 {
     const string T = "Tutorial/";
 
-    static bool Shown(string path) { return Actions.Find(path) != null; }
 
     /// <summary>The one step of the tutorial that shows (null when none does).</summary>
     static string Step()

@@ -222,7 +222,7 @@ public class ImplantManager2 : MonoBehaviour {
 	}
 
 	void OnFarmerReachToSegmentKasht(int segmentidd,int FarmID) {
-		// Farmer events are static and shared by every plot area. Only farmers tagged with area 2
+		// Farmer events are static and shared by every plot area. Only farmers tagged with AreaId
 		// (set in FarmerIni) belong to this one.
 		if(FarmID == AreaId)
 			for(int i =0 ; i < SegmentCount ; i++) {

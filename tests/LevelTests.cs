@@ -202,4 +202,25 @@ public class LevelTests : SceneTest
             Saved(DataBase.Keys.LevelsStatus).Split(',')[0], Saved(DataBase.Keys.CurrentLevel) });
         Assert.InRange(int.Parse(Saved(DataBase.Keys.LevelTimeStatue).Split(',')[0]), 40, 89);
     }
+
+    [Fact]
+    public void ARegisteredPlayersResultsTellTheServerShowTheRankAndTheLeaderboardClosesBackToThem()
+    {
+        StartServer();
+        StartGame();
+        Play("click Menu/Start", "wait 3", "click Map/Account", "wait 1", "type Account/Login/Username/InputField farmer01",
+            "type Account/Login/Email/InputField farmer01@example.com", "click Account/Login/Button");
+        Until(() => Saved(DataBase.Keys.Username) != "-1", "registered");
+        Play("wait 2", "click Map/Seasons/Spring/Button", "wait 1", "click " + Spring + "1", "wait 1", "click Card/Start", "wait 3");
+        GrowSixWheat(0);
+        Until(() => Shown(Results + "Ranking") && TextOf(Results + "Ranking/Rank") == "1", "the rank");
+        Play("click " + Results + "Ranking");
+        Assert.False(Shown(Results + "Cup"));
+        Until(() => TextOf("Leaderboard/Level/Row_1/Name") != "", "the level's board");
+        Assert.Equal("farmer01", TextOf("Leaderboard/Level/Row_1/Name"));
+        Play("click Leaderboard/Close");
+        Assert.False(Shown("Leaderboard"));
+        Assert.True(Shown(Results + "Cup"));
+        NoErrors();
+    }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Sound of a scene: its music (the map, technology and credits screens carry their own clip), the
+/// Sound of a scene: its music (the clip the map, technology or credits screen carries), the
 /// weather's music and ambience, the click, and the effects other scripts play on their own
 /// AudioSource. The music position is kept across scene loads, so the next scene goes on from it.
 /// </summary>
@@ -15,7 +15,6 @@ public class AudioManager : MonoBehaviour
     static float PlaybackTime;
     static string PlaybackClip;
 
-    public AudioClip Music;
     public AudioClip SpringMusic, FallMusic, WinterMusic, RainMusic, SnowMusic;
     public AudioClip RainAmbience, FallWindAmbience, WinterWindAmbience;
     public AudioClip ClickClip, ThunderClip;
@@ -36,11 +35,15 @@ public class AudioManager : MonoBehaviour
 
     void Start()
     {
-        if (MapManager.Instance) Music = MapManager.Instance.mapClip;
-        else if (TechnologyManager.Instance) Music = TechnologyManager.Instance.TehnologyClip;
-        else if (CreditManager.Instance) Music = CreditManager.Instance.CreditClip;
-        PlayMusic(Music);
-        if (Music != null && Music.name == PlaybackClip)
+        AudioClip music = null;
+        if (MapManager.Instance) music = MapManager.Instance.mapClip;
+        else if (TechnologyManager.Instance) music = TechnologyManager.Instance.TehnologyClip;
+        else if (CreditManager.Instance) music = CreditManager.Instance.CreditClip;
+        // A scene without its own music keeps what the weather starts.
+        if (music == null)
+            return;
+        PlayMusic(music);
+        if (music.name == PlaybackClip)
             MusicSource.time = PlaybackTime;
     }
 

@@ -52,7 +52,6 @@ public class CharecterStore : MonoBehaviour
         AudioManager.Instance.ButtonDown();
         if (!MoneyManager.Instance.DecreaseCoins(Prices[ID - 1]))
             return;
-        MoneyManager.Instance.SaveCurrencyToDB();
         PlayerPrefs.SetString("OwnedCharecters", PlayerPrefs.GetString("OwnedCharecters", "1,") + ID + ",");
 
         string username = DataBase.GetSecureString(DataBase.Keys.Username, MainMenu.FinalAppleId);

@@ -24,7 +24,7 @@ public static class DataBase
     /// <summary>
     /// First-run values of the keys that callers parse or compare before anything writes them.
     /// LevelsStatus, LevelTimeStatue, FactoryLevel and username2 stay "": DataBaseInitialize
-    /// writes them when it finds them empty.
+    /// checks them for empty, and writes the first three when they are.
     /// </summary>
     static readonly Dictionary<string, string> Defaults = new Dictionary<string, string>
     {

@@ -149,7 +149,7 @@ public class Hud_Manager : BuyConfirmationScreen {
 	}
 
 	/// <summary>
-	/// Repository opens this with the game paused: one row per product in stock.
+	/// Repository opens this, then pauses the game: one row per product in stock.
 	/// </summary>
 	public void OpenRepository(SortedList<int, int> products) {
 		ShowRows(products);

@@ -25,9 +25,6 @@ public class Levels : MonoBehaviour {
 		public List<Planet_Manager.FactoryInfo> Factories;
 		public GameGoal.Prize[] PrizeList;
 		public int MinRepoLevel;
-
-		public LevelsInformation() {
-		}
 	}
 
 	public enum Season { spring, summer, fall, winter }
@@ -48,7 +45,8 @@ public class Levels : MonoBehaviour {
 	/// </summary>
 	public ImplantManager2[] Farms;
 	/// <summary>
-	/// These set their Instance only when initialized, so they are referenced here.
+	/// Repository and GameGoal set their Instance only when initialized, and End_G_P_M and
+	/// FactoryInfo have none, so they are referenced here.
 	/// </summary>
 	public Repository Repository;
 	public GameGoal Goal;

@@ -42,7 +42,7 @@ public class Move : MonoBehaviour
     /// <summary>
     /// Moves the anchored position, then calls callback (if any).
     /// </summary>
-    public void TweenVector2dRect(RectTransform rect, Vector2 from, Vector2 to, float time, Action callback = null)
+    public void TweenVector2dRect(RectTransform rect, Vector2 from, Vector2 to, float time, Action callback)
     {
         StartCoroutine(Tween(time, false, t => rect.anchoredPosition = Vector2.Lerp(from, to, t), callback));
     }

@@ -49,7 +49,12 @@ public static class MyTime
     class Runner : MonoBehaviour
     {
         readonly List<Timer> timers = new List<Timer>();
-        float lastRealTime = Time.realtimeSinceStartup;
+        float lastRealTime;
+
+        void Awake()
+        {
+            lastRealTime = Time.realtimeSinceStartup;
+        }
 
         public void Add(Action action, float seconds, bool gameTime)
         {

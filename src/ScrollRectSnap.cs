@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Moves a ScrollRect to one of PointCount evenly spread points (point 1 is the left end, or the top
-/// when vertical). The move runs in Update, so a snap asked for while the scroll is inactive finishes
-/// once it is shown.
+/// Moves a horizontal ScrollRect to one of PointCount evenly spread points (point 1 is the left
+/// end). The move runs in Update, so a snap asked for while the scroll is inactive finishes once it
+/// is shown.
 /// </summary>
 public class ScrollRectSnap : MonoBehaviour
 {
@@ -15,7 +15,6 @@ public class ScrollRectSnap : MonoBehaviour
 
     public ScrollRect Scroll;
     public int PointCount = 2;
-    public bool Horizontal = true;
     public float SnapTime = 0.25f;
 
     int TargetPoint;
@@ -26,10 +25,8 @@ public class ScrollRectSnap : MonoBehaviour
     public void GoToPoint(int point)
     {
         TargetPoint = point;
-        From = Position();
+        From = Scroll.normalizedPosition.x;
         To = (float)(point - 1) / (PointCount - 1);
-        if (!Horizontal)
-            To = 1 - To;
         Progress = 0;
     }
 
@@ -38,30 +35,8 @@ public class ScrollRectSnap : MonoBehaviour
         if (Progress >= 1)
             return;
         Progress += Time.deltaTime / SnapTime;
-        float pos = Mathf.Lerp(From, To, Progress);
-        Vector2 current = Scroll.normalizedPosition;
-        Scroll.normalizedPosition = Horizontal ? new Vector2(pos, current.y) : new Vector2(current.x, pos);
+        Scroll.normalizedPosition = new Vector2(Mathf.Lerp(From, To, Progress), Scroll.normalizedPosition.y);
         if (Progress >= 1 && SnapComplete != null)
             SnapComplete(TargetPoint - 1);
-    }
-
-    // Drag start: a running snap stops and the listener is told.
-    public void OnBeginDrag()
-    {
-        Progress = 1;
-        if (dragStart != null)
-            dragStart();
-    }
-
-    // Drag end: snaps to the nearest point.
-    public void OnEndDrag()
-    {
-        float along = Horizontal ? Position() : 1 - Position();
-        GoToPoint((int)(along * (PointCount - 1) + 0.5f) + 1);
-    }
-
-    float Position()
-    {
-        return Horizontal ? Scroll.normalizedPosition.x : Scroll.normalizedPosition.y;
     }
 }

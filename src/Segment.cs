@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// One plot of a farm. Its manager moves it Free -> Busy (planted, waiting for a farmer) -> Growing
-/// -> WaitingToBardasht (ripe) -> Bardasht (harvest ordered) -> Free, and the harvest goes to the
-/// warehouse.
+/// One plot of a farm. Its manager moves it Free -> Busy (planted: waiting for a farmer, then
+/// growing) -> WaitingToBardasht (ripe) -> Bardasht (harvest ordered) -> Free, and the harvest goes
+/// to the warehouse.
 /// </summary>
 public class Segment : MonoBehaviour {
-	public enum State { Free, Busy, Growing, WaitingToBardasht, Bardasht }
+	public enum State { Free, Busy, WaitingToBardasht, Bardasht }
 
 	/// <summary>
 	/// 1 to 4 within its farm.
@@ -58,7 +58,6 @@ public class Segment : MonoBehaviour {
 	/// 1, farm 2's ripe crop (planted at tutorial step 14) unlocks step 15's Ok.
 	/// </summary>
 	public void KashCompletlyFinished() {
-		state = State.Growing;
 		MyTime.IInvoke(() => {
 			state = State.WaitingToBardasht;
 			if (FarmId == 2 && Levels.Instance.GetSceneName() == "1" && Tutorial.Instance)

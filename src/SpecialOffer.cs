@@ -33,7 +33,6 @@ public class SpecialOffer : MonoBehaviour
     public void OnBuyConfirmReturn()
     {
         MoneyManager.Instance.IncreaseCoins(CoinValue);
-        MoneyManager.Instance.SaveCurrencyToDB();
         DataBase.SetSecureString(DataBase.Keys.BuySpecialOffer, "1", MainMenu.FinalAppleId);
         UnityAnalyticsIntegration.PurchasedSpectialPAck();
         gameObject.SetActive(false);

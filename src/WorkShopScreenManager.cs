@@ -117,14 +117,11 @@ public class WorkShopScreenManager : BuyConfirmationScreen
         return l < UpgradeManager.ProductionGetCount() ? UpgradeManager.ProductionGetUpgrade(l) : -1;
     }
 
-    // Coins are spent and saved only for a line that is not maxed.
+    // Coins are spent (and saved, by MoneyManager) only for a line that is not maxed.
     bool Pay(int cost)
     {
         AudioManager.Instance.ButtonDown();
-        if (cost < 0 || !MoneyManager.Instance.DecreaseCoins(cost))
-            return false;
-        MoneyManager.Instance.SaveCurrencyToDB();
-        return true;
+        return cost >= 0 && MoneyManager.Instance.DecreaseCoins(cost);
     }
 
     //---------------- Button handlers

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
             List<Action> listeners = new List<Action>();
 
             public void AddListener(Action call) { listeners.Add(call); }
-            public void RemoveAllListeners() { listeners.Clear(); }
 
             // A copy, so a listener may add or remove listeners.
             public void Invoke() { foreach (var call in listeners.ToArray()) call(); }

@@ -1,8 +1,5 @@
-// Stand-in for UnityEngine.UI.Scrollbar (Unity 4.6 uGUI): the handle position, 0..1.
+// Stand-in for UnityEngine.UI.Scrollbar (Unity 4.6 uGUI): a scroll bar (no members used).
 namespace UnityEngine.UI
 {
-    public class Scrollbar : Behaviour
-    {
-        public float value;
-    }
+    public class Scrollbar : Behaviour { }
 }

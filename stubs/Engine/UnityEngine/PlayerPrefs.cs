@@ -46,8 +46,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Prefs[key] = value; Save(); }
         public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
 
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
-
         public static void Save()
         {
             Directory.CreateDirectory(Player.PersistentDataPath);

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
+        public enum Axis { Horizontal }
 
         public Vector2 sizeDelta { get; set; }
 
@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+            sizeDelta = new Vector2(size, sizeDelta.y);
         }
     }
 }

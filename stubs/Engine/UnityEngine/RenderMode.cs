@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.RenderMode (Unity 4.6): how a Canvas is placed.
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 }

@@ -55,12 +55,12 @@ public class Segment : MonoBehaviour {
 
 	/// <summary>
 	/// The plant grows for the plants level's time (game time), then waits to be harvested. On level
-	/// 1, farm 2's ripe crop (planted at tutorial step 14) unlocks step 15's Ok.
+	/// 1, farm 2's ripe crop (planted at tutorial step 14) unlocks step 15's Ok while that step shows.
 	/// </summary>
 	public void KashCompletlyFinished() {
 		MyTime.IInvoke(() => {
 			state = State.WaitingToBardasht;
-			if (FarmId == 2 && Levels.Instance.GetSceneName() == "1" && Tutorial.Instance)
+			if (FarmId == 2 && Levels.Instance.GetSceneName() == "1" && GameObject.Find("Tutorial/Level_15"))
 				Tutorial.Instance.Level_OnPart_15_dialog2_ActivateButton();
 		}, UpgradeManager.PlantsGetVelocity(UpgradeManager.PlantsCurrentLevel));
 	}

@@ -19,18 +19,16 @@ public class UnityAnalyticsIntegration : MonoBehaviour {
 		UnityAnalytics.Transaction(ItemId, value, "IRR", null, null);
 	}
 	
-	/// <summary>
-	/// Has an empty body, so callers that hand it event data send nothing anywhere.
-	/// </summary>
 	static void SetCustomEvent(string name, IDictionary<string, object> eventData)
 	{
+		UnityAnalytics.CustomEvent(name, eventData);
 	}
 	
 	public static void SetLastLevel(string lvelId)
 	{
 		IDictionary<string, object> eventData = new Dictionary<string, object>();
-		// Builds the event data but never sends it; calling this has no visible effect.
 		eventData.Add("LastLevel","Level" + lvelId);
+		SetCustomEvent("LastLevel",eventData);
 	}
 	
 	public static void SetBuyAPackage(int id)
@@ -64,6 +62,7 @@ public class UnityAnalyticsIntegration : MonoBehaviour {
 		IDictionary<string, object> eventData = new Dictionary<string, object>();
 		eventData.Add("Coin",Coin);
 		eventData.Add("Diamond",Diamond);
+		SetCustomEvent("Currency",eventData);
 	}
 	
 	public static void CoinChange(int coin)
@@ -82,10 +81,16 @@ public class UnityAnalyticsIntegration : MonoBehaviour {
 	
 	public static void PurchasedCharacters(int Count)
 	{
+		IDictionary<string, object> eventData = new Dictionary<string, object>();
+		eventData.Add("Character",Count);
+		SetCustomEvent("Purchase",eventData);
 	}
 	
 	public static void PurchasedSpectialPAck()
 	{
+		IDictionary<string, object> eventData = new Dictionary<string, object>();
+		eventData.Add("Pack","SpecialOffer");
+		SetCustomEvent("Purchase",eventData);
 	}
 
 }

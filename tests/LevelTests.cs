@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Cloud.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
@@ -47,6 +48,7 @@ public class LevelTests : SceneTest
     [Fact]
     public void LevelOneIsPlayedFromItsCardToTheResultsWhichAreSavedAndShownOnTheMap()
     {
+        UnityAnalytics.Calls.Clear();
         StartGame();
         PlayFile("level1.txt");
         NoErrors();
@@ -64,6 +66,10 @@ public class LevelTests : SceneTest
         // Saved: the coins and the gold's 2 diamonds, the medal, the level reached.
         Assert.Equal(new[] { "280", "12", "4", "1" }, new[] { Saved(DataBase.Keys.Coins), Saved(DataBase.Keys.Diamonds),
             Saved(DataBase.Keys.LevelsStatus).Split(',')[0], Saved(DataBase.Keys.CurrentLevel) });
+        // Analytics: started on the menu, then told of the level reached and of the currency saved.
+        Assert.Equal("StartSDK YOUR_UNITY_ANALYTICS_PROJECT_ID", UnityAnalytics.Calls[0]);
+        Assert.Contains("CustomEvent LastLevel LastLevel=Level1", UnityAnalytics.Calls);
+        Assert.Equal("CustomEvent Currency Coin=280 Diamond=12", UnityAnalytics.Calls.Last(c => c.StartsWith("CustomEvent Currency")));
         // OK went back to the map: level 1 with its gold medal, level 2 open.
         Assert.Equal("Map", Player.LoadedScene);
         Assert.Equal("medal_gold", Sprite(Spring + "1/Ok/Medal"));

@@ -75,14 +75,6 @@ public class ServicesTests : SceneTest
     }
 
     [Fact]
-    public void AnalyticsStartsOnTheMenu()
-    {
-        StartGame();
-        Assert.Equal(new[] { "StartSDK YOUR_UNITY_ANALYTICS_PROJECT_ID" }, UnityAnalytics.Calls);
-        NoErrors();
-    }
-
-    [Fact]
     public void ALeaderboardWithoutAnswerShowsTheErrorPopUpWhichClosesItself()
     {
         // A registered player who finished level 1 with gold in 90 s, offline.

@@ -46,6 +46,17 @@ public class TutorialTests : SceneTest
     string[] Plots(int farm, params int[] plots) { return plots.Select(p => "click Level/Farm" + farm + "/Plots/Plot_" + p).ToArray(); }
 
     [Fact]
+    public void FarmTwosCropRipeningBeforeStepFifteenLeavesTheTutorialWhereItIs()
+    {
+        StartLevel(1);
+        Play("click Level/Farm2/Sign", "click Level/Seeds/Wheat");
+        Play(Plots(2, 1, 2));
+        Play("wait 30");
+        Assert.Equal("Level_1", Step());
+        NoErrors();
+    }
+
+    [Fact]
     public void TheMainMenuTutorialPointsAtStartUntilItIsTapped()
     {
         StartGame();

@@ -190,4 +190,29 @@ public class CoreServicesTests : GameTest
         Assert.True(info.PrizeList.Length >= 4);
         Assert.Equal(season, info.Season);
     }
+
+    /// <summary>Issue 16: there is no import, so what a goal needs comes from seeds, factories or the starting stock (which fits the first warehouse).</summary>
+    [Fact]
+    public void EveryLevelsGoalsCanBeMadeFromItsSeedsFactoriesAndStartingStock()
+    {
+        StartGame();
+        ProductManager.Product[] products = XMLParsing.readXml_Products();
+        foreach (int level in XMLParsing.ReadXml_Level_JustRepoReq().Keys)
+        {
+            Levels.LevelsInformation info = XMLParsing.ReadXml_Levels(level);
+            SortedList<int, int> stock = new SortedList<int, int>(info.IniProducts);
+            Func<int, int, bool> get = null;
+            get = (id, count) => {
+                if (info.IniSeeds.Contains(id))
+                    return true;
+                int taken = stock.ContainsKey(id) ? Math.Min(stock[id], count) : 0;
+                if (taken > 0)
+                    stock[id] -= taken;
+                return taken == count || info.Factories.Any(f => f.Products.Contains(id))
+                    && products.First(p => p.Id == id).Requirement.All(r => get(r, count - taken));
+            };
+            Assert.True(info.GameGoals.All(g => get(g.Id, g.Count)), "level " + level);
+            Assert.True(info.IniProducts.Values.Sum() <= UpgradeManager.RepositoryGetCapacity(1), "level " + level);
+        }
+    }
 }

@@ -237,8 +237,8 @@ public class InLevelTests : SceneTest
     [Fact]
     public void TheEndlessWarehouseTakesProductsPastItsCapacity()
     {
-        Finished(2);
-        StartLevel(3);
+        Finished(1);
+        StartLevel(2);
         // Both farms' eight plots fill the warehouse (8); with the endless warehouse two more go in.
         string[] plots = Enumerable.Range(0, 8).Select(i => "click Level/Farm" + (i / 4 + 1) + "/Plots/Plot_" + (i % 4 + 1)).ToArray();
         Play("click Level/Farm1/Sign", "click Level/Farm2/Sign", "click Level/Seeds/Wheat");

@@ -106,25 +106,26 @@ public class LevelTests : SceneTest
     {
         Finished((4, 60), (4, 100));
         StartLevel(3);
-        // The chocolate factory lacks its cacao: the alarm shows it for two seconds, nothing is taken.
-        Play("click Level/Factory2", "click Level/Factory2/Products/Slot1");
-        Assert.Equal("کاکائو", Sprite("HUD/Alarm/Missing(Clone)/Icon"));
+        // The mill lacks its wheat: the alarm shows it for two seconds, nothing is taken (the level's two cacao stay).
+        Play("click Level/Factory1", "click Level/Factory1/Products/Slot1");
+        Assert.Equal("گندم", Sprite("HUD/Alarm/Missing(Clone)/Icon"));
         Play("wait 2.5");
         Assert.False(Shown("HUD/Alarm/Missing(Clone)"));
+        Assert.Equal("2/8", TextOf("HUD/Top/Capacity"));
 
         Play("click Level/Farm1/Sign", "click Level/Seeds/Wheat");
         Tap(1, 2);
         Play("wait 21");
         Tap(1, 2);
         Play("wait 9");
-        Assert.Equal("2/8", TextOf("HUD/Top/Capacity"));
+        Assert.Equal("4/8", TextOf("HUD/Top/Capacity"));
         // The mill takes one wheat; a second order while it works takes nothing; the flour comes after 20 s.
         Play("click Level/Factory1", "click Level/Factory1/Products/Slot1");
-        Assert.Equal("1/8", TextOf("HUD/Top/Capacity"));
+        Assert.Equal("3/8", TextOf("HUD/Top/Capacity"));
         Play("click Level/Factory1", "click Level/Factory1/Products/Slot1", "wait 19");
-        Assert.Equal("1/8", TextOf("HUD/Top/Capacity"));
+        Assert.Equal("3/8", TextOf("HUD/Top/Capacity"));
         Play("wait 2");
-        Assert.Equal("2/8", TextOf("HUD/Top/Capacity"));
+        Assert.Equal("4/8", TextOf("HUD/Top/Capacity"));
         Assert.Equal("1", TextOf("HUD/PopUps/GoalPreview/Products/Item(Clone)#2/Current"));
         NoErrors();
     }

@@ -10,7 +10,7 @@ public static class AESEncription
 {
     public static byte[] GetHash(string data, string key)
     {
-        return HMACSHA256.HashData(Encoding.UTF8.GetBytes(key), Encoding.UTF8.GetBytes(data));
+        return new HMACSHA256(Encoding.UTF8.GetBytes(key)).ComputeHash(Encoding.UTF8.GetBytes(data));
     }
 
     /// <summary>
@@ -18,6 +18,6 @@ public static class AESEncription
     /// </summary>
     public static string GetHashString(string data, string key)
     {
-        return Convert.ToHexString(GetHash(data, key)).ToLowerInvariant();
+        return BitConverter.ToString(GetHash(data, key)).Replace("-", "").ToLower();
     }
 }

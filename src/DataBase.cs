@@ -45,13 +45,16 @@ public static class DataBase
 
     public static string GetSecureString(string key, string secret)
     {
+        string value;
         if (!PlayerPrefs.HasKey(key))
-            return Defaults.TryGetValue(key, out string value) ? value : string.Empty;
+            return Defaults.TryGetValue(key, out value) ? value : string.Empty;
         byte[] stored = Convert.FromBase64String(PlayerPrefs.GetString(key));
+        byte[] iv = new byte[16];
+        Array.Copy(stored, iv, 16);
         using (Aes aes = Aes.Create())
+        using (ICryptoTransform decryptor = aes.CreateDecryptor(SecretKey(secret), iv))
         {
-            aes.Key = SecretKey(secret);
-            return Encoding.UTF8.GetString(aes.DecryptCbc(stored.AsSpan(16), stored.AsSpan(0, 16)));
+            return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(stored, 16, stored.Length - 16));
         }
     }
 
@@ -62,10 +65,11 @@ public static class DataBase
 
     public static void SetSecureString(string key, string value, string secret)
     {
+        byte[] plain = Encoding.UTF8.GetBytes(value);
         using (Aes aes = Aes.Create())
+        using (ICryptoTransform encryptor = aes.CreateEncryptor(SecretKey(secret), aes.IV))
         {
-            aes.Key = SecretKey(secret);
-            byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(value), aes.IV);
+            byte[] cipher = encryptor.TransformFinalBlock(plain, 0, plain.Length);
             byte[] stored = new byte[16 + cipher.Length];
             aes.IV.CopyTo(stored, 0);
             cipher.CopyTo(stored, 16);
@@ -90,6 +94,6 @@ public static class DataBase
 
     static byte[] SecretKey(string secret)
     {
-        return SHA256.HashData(Encoding.UTF8.GetBytes(secret));
+        return SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(secret));
     }
 }

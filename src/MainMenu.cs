@@ -30,7 +30,7 @@ public class MainMenu : BuyConfirmationScreen
     /// </summary>
     public static string ByteTostring(byte[] bytes)
     {
-        return Convert.ToHexString(bytes);
+        return BitConverter.ToString(bytes).Replace("-", "");
     }
 
     void Awake()

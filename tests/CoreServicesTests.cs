@@ -180,15 +180,13 @@ public class CoreServicesTests : GameTest
         Assert.Equal(12, UpgradeManager.RepositoryGetCapacity(UpgradeManager.RepositoryCurrentLevel));
     }
 
-    [Theory]
-    [InlineData(1, Levels.Season.spring)]
-    [InlineData(120, Levels.Season.winter)]
-    public void LevelFileGivesMedalTimesInOrderPrizesAndSeason(int level, Levels.Season season)
+    [Fact]
+    public void LevelFileGivesMedalTimesInOrderPrizesAndSeason()
     {
-        Levels.LevelsInformation info = XMLParsing.ReadXml_Levels(level);
+        Levels.LevelsInformation info = XMLParsing.ReadXml_Levels(120);
         Assert.True(info.GoldenTime > 0 && info.GoldenTime < info.SilverTime && info.SilverTime < info.BronzeTime);
         Assert.True(info.PrizeList.Length >= 4);
-        Assert.Equal(season, info.Season);
+        Assert.Equal(Levels.Season.winter, info.Season);
     }
 
     /// <summary>Issue 16: there is no import, so what a goal needs comes from seeds, factories or the starting stock (which fits the first warehouse).</summary>

@@ -121,13 +121,18 @@ public class InLevelTests : SceneTest
         Play("click " + Power + "Warehouse/Button", "click " + Dialog + "Buy");
         Assert.Equal(new[] { "3", "\u221E" }, new[] { Diamonds, TextOf("HUD/Top/Capacity") });
         Assert.True(Shown("HUD/Top/Infinity") && !Shown(Power + "Warehouse") && !Shown(Power + "Board") && Shown(Power + "BoardOne"));
-        // The time freeze: its icon counts down; while it runs a tap on it opens nothing; then it goes with the board.
+        // The time freeze: its icon counts down and the clock stands still for 20 seconds; while it runs a tap on it
+        // opens nothing; then it goes with the board and the clock runs again.
+        int clock = Clock;
         Play("click " + Power + "Freeze/Button", "click " + Dialog + "Buy");
         Assert.Equal("1", Diamonds);
         Assert.True(Shown("HUD/Top/Clock/Frozen") && Shown("HUD/Frost") && Time.timeScale == 1f);
         Play("click " + Power + "Freeze/Button");
         Assert.False(Shown(Dialog));
-        Play("wait 20");
+        Play("wait 18");
+        Assert.InRange(Clock, clock, clock + 1);
+        Play("wait 5");
+        Assert.InRange(Clock, clock + 2, clock + 5);
         Assert.True(!Shown("HUD/Top/Clock/Frozen") && !Shown(Power + "Freeze") && !Shown(Power + "BoardOne"));
         NoErrors();
     }
@@ -218,19 +223,6 @@ public class InLevelTests : SceneTest
         Assert.Equal(0.5f, Alpha(Card + "MoneyButtton"));
         Play("click " + Card + "MoneyButtton", "click " + Card + "Close", "wait 21", "click Level/Factory1/Info");
         Assert.True(Tappable(Card + "MoneyButtton") && Alpha(Card + "MoneyButtton") == 1f);
-        NoErrors();
-    }
-
-    [Fact]
-    public void TheTimeFreezeStopsTheClockForTwentySeconds()
-    {
-        StartLevel(1);
-        Play("wait 5");
-        int clock = Clock;
-        Play("click " + Power + "Freeze/Button", "click " + Dialog + "Buy", "wait 18");
-        Assert.InRange(Clock, clock, clock + 1);
-        Play("wait 5");
-        Assert.InRange(Clock, clock + 2, clock + 5);
         NoErrors();
     }
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.Cloud.Analytics;
 using UnityEngine.UI;
 using Xunit;
 using Keys = DataBase.Keys;
@@ -104,7 +105,7 @@ public class MetaTests : SceneTest
     }
 
     [Fact]
-    public void ARegisteredPlayerBuysACharacterAndTheServerIsTold()
+    public void ARegisteredPlayerBuysACharacterByTheFirstTapTheServerIsToldAndTheNextTapSelectsItForGood()
     {
         Save(Keys.Coins, "1000");
         ToMap();
@@ -120,6 +121,18 @@ public class MetaTests : SceneTest
         Assert.Equal("500", Saved(Keys.Coins));
         // set_character_bought answers {"status":200} for a known account (Client prints the answer).
         Until(() => Log.Skip(before).Any(l => l.Contains("\"status\":200")), "the server told");
+        Assert.Contains("CustomEvent Purchase Character=2", UnityAnalytics.Calls);
+        Assert.False(Shown("CharacterStore/Farmer_2/Selected"));
+        Play("click CharacterStore/Farmer_2/Button");
+        Assert.Equal("500", TextOf("Map/Coins/Value"));
+        Assert.True(Shown("CharacterStore/Farmer_2/Selected") && Shown("CharacterStore/Farmer_1/Main"));
+        // SetCorrectFarmer's input when a level starts; the level's farmers themselves are checked with the level scene.
+        Assert.Equal(2, CharecterStore.SelectedCharecter);
+
+        Play("click CharacterStore/Close", "click Map/Workshop", "wait 2", "click Workshop/Back", "wait 2", "click Map/Characters", "wait 1");
+        Assert.True(Shown("CharacterStore/Farmer_2/Selected") && Shown("CharacterStore/Farmer_1/Main"));
+        Assert.Equal(Visual("انتخاب"), TextOf("CharacterStore/Farmer_2/Button/Text"));
+        Assert.Equal("1000", TextOf("CharacterStore/Farmer_3/Button/Text"));
         NoErrors();
     }
 
@@ -235,26 +248,5 @@ public class MetaTests : SceneTest
         bool locked = level.transform.GetChild(0).GetComponent<Image>().enabled;
         Assert.Equal(locked, level.material != null && level.material.name == "grey");
         return locked;
-    }
-
-    [Fact]
-    public void ACharacterIsBoughtByTheFirstTapAndSelectedByTheNextAndTheSelectionIsKept()
-    {
-        Save(Keys.Coins, "600");
-        ToMap();
-        Play("click Map/Characters", "wait 1", "click CharacterStore/Farmer_2/Button");
-        Assert.Equal("100", TextOf("Map/Coins/Value"));
-        Assert.False(Shown("CharacterStore/Farmer_2/Selected"));
-        Play("click CharacterStore/Farmer_2/Button");
-        Assert.Equal("100", TextOf("Map/Coins/Value"));
-        Assert.True(Shown("CharacterStore/Farmer_2/Selected") && Shown("CharacterStore/Farmer_1/Main"));
-        // SetCorrectFarmer's input when a level starts; the level's farmers themselves are checked with the level scene.
-        Assert.Equal(2, CharecterStore.SelectedCharecter);
-
-        Play("click CharacterStore/Close", "click Map/Workshop", "wait 2", "click Workshop/Back", "wait 2", "click Map/Characters", "wait 1");
-        Assert.True(Shown("CharacterStore/Farmer_2/Selected") && Shown("CharacterStore/Farmer_1/Main"));
-        Assert.Equal(Visual("انتخاب"), TextOf("CharacterStore/Farmer_2/Button/Text"));
-        Assert.Equal("1000", TextOf("CharacterStore/Farmer_3/Button/Text"));
-        NoErrors();
     }
 }

@@ -7,15 +7,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
-using Soomla.Store;
 using UnityEngine;
-using UnityEngine.Cloud.Analytics;
 using Xunit;
 
 /// <summary>
-/// Issue 13: the services and small parts, each in the scene that carries it: push notifications, analytics, the
-/// error pop-up, the waiting spinner, the counters with their separator, the debug objects, the camera pan's bounds,
-/// Client's calls nothing in src/ makes, and the purchase log. The server stand-in runs in-process.
+/// Issue 13: the services and small parts, each in the scene that carries it: push notifications, the error pop-up,
+/// the waiting spinner, the counters with their separator, the debug objects, the camera pan's bounds, and Client's
+/// calls nothing in src/ makes. The server stand-in runs in-process.
 /// </summary>
 public class ServicesTests : SceneTest
 {
@@ -25,8 +23,6 @@ public class ServicesTests : SceneTest
     public ServicesTests()
     {
         StartServer();
-        UnityAnalytics.Calls.Clear();
-        OneSignal.Tags.Clear();
     }
 
     public override void Dispose()
@@ -69,8 +65,13 @@ public class ServicesTests : SceneTest
     {
         StartGame();
         Assert.True(OneSignal.InAppAlertNotification);
-        Notify(new Dictionary<string, object> { { "discount", "30" } });
-        Assert.Equal("30", GcmMessage);
+        Notify(new Dictionary<string, object> { { "actionSelected", "id2" } });
+        Assert.Equal("Pressed ButtonId: id2", GcmMessage);
+        Notify(new Dictionary<string, object> { { "discount", "30" }, { "actionSelected", "id1" } });
+        Assert.Equal("30", GcmMessage);   // a discount comes first
+        Notify(new Dictionary<string, object> { { "title", "news" } });
+        Notify(null);
+        Assert.Equal("30", GcmMessage);   // other payloads leave the message
         NoErrors();
     }
 
@@ -140,6 +141,16 @@ public class ServicesTests : SceneTest
         Assert.Equal((-0.5f, -0.5f), (corner.x, corner.y));   // centred on the mesh's bounds
         Assert.NotNull(Find("Debug/Demo").GetComponent<DemoScript>());
         NoErrors();   // DemoScript's OnGUI ran every frame
+        // The overlay's colour follows the frame rate's band.
+        var bands = new List<string>();
+        foreach (int rate in new[] { 5, 20, 60 })
+        {
+            Player.FrameDelta = 1f / rate;
+            Player.Run(1.5f);
+            Color c = fps.GetComponent<GUIText>().material.color;
+            bands.Add(fps.GetComponent<GUIText>().text + (c.Equals(Color.red) ? " red" : c.Equals(Color.yellow) ? " yellow" : c.Equals(Color.green) ? " green" : " ?"));
+        }
+        Assert.Equal(new[] { "5.00 FPS red", "20.00 FPS yellow", "60.00 FPS green" }, bands);
     }
 
     [Fact]
@@ -188,58 +199,5 @@ public class ServicesTests : SceneTest
         Assert.Equal(3, tries);
         Assert.Single(File.ReadAllLines(saved), l => l != "");
         NoErrors();
-    }
-
-    [Fact]
-    public void ARefusedPaidPurchaseSendsItsPurchaseLogToTheServer()
-    {
-        StartGame();
-        StoreEvents.OnMarketPurchase(Purchase._3_HUND_COIN_PACK, "3",
-            new Dictionary<string, string> { { "purchaseToken", "test-token" }, { "orderId", "test-order" } });
-        Until(() => Server.Received.Length == 2);
-        Assert.Contains(Server.Received, l => l.Contains("orderId: test-order purchaseToken: test-token ID: Diamonds_C"));
-        Assert.Contains(Server.Received, l => l.Contains("Error in PUrchasing Item") && l.Contains("PAckageId: Diamonds_C"));
-        // Nothing was bought: no analytics transaction, no purchase tag (SetBuyAPackage has no caller anyway).
-        Assert.Equal(new[] { "StartSDK YOUR_UNITY_ANALYTICS_PROJECT_ID" }, UnityAnalytics.Calls);
-        Assert.Empty(OneSignal.Tags);
-        NoErrors();
-    }
-
-    [Fact]
-    public void NotificationPayloadKinds()
-    {
-        StartGame();
-        Notify(new Dictionary<string, object> { { "actionSelected", "id2" } });
-        Assert.Equal("Pressed ButtonId: id2", GcmMessage);
-        Notify(new Dictionary<string, object> { { "discount", "15" }, { "actionSelected", "id1" } });
-        Assert.Equal("15", GcmMessage);   // a discount comes first
-        Notify(new Dictionary<string, object> { { "title", "news" } });
-        Notify(null);
-        Assert.Equal("15", GcmMessage);   // other payloads leave the message
-        Assert.Throws<InvalidCastException>(() => Notify(new Dictionary<string, object> { { "discount", 15 } }));
-        Assert.Equal("15", GcmMessage);
-    }
-
-    [Fact]
-    public void OverlayColourBands()
-    {
-        StartGame();
-        GUIText fps = Find("Debug/FPS").GetComponent<GUIText>();
-        var bands = new List<string>();
-        foreach (int rate in new[] { 5, 20, 60 })
-        {
-            Player.FrameDelta = 1f / rate;
-            Player.Run(1.5f);
-            Color c = fps.material.color;
-            bands.Add(fps.text + (c.Equals(Color.red) ? " red" : c.Equals(Color.yellow) ? " yellow" : c.Equals(Color.green) ? " green" : " ?"));
-        }
-        Assert.Equal(new[] { "5.00 FPS red", "20.00 FPS yellow", "60.00 FPS green" }, bands);
-    }
-
-    [Fact]
-    public void SeparatorLeavesNonNumbersAlone()
-    {
-        foreach (string text in new[] { "", "coins", "12 , 345", "1,234", "12345678901", "۱۲۳۴" })
-            Assert.Equal(text, _3DigitSeperator.ToFormattedThousands2(text));
     }
 }

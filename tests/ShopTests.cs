@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Soomla.Store;
 using UnityEngine;
+using UnityEngine.Cloud.Analytics;
 using Xunit;
 
 /// <summary>
@@ -112,23 +113,6 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void ExchangingDiamondsForCoinsOnTheMapSpendsAddsSavesAndCloses()
-    {
-        OnMap();
-        Open("Map/Shop");
-        Play("click MoneyScreen/CoinsS", "click " + Pack(2) + "/DiamondButtton", "wait 0.5");
-        Assert.Equal("10", TextOf("BuyConfirmation/DiamondButtton/Value"));
-        Play("click BuyConfirmation/DiamondButtton", "wait 0.5");
-        Assert.Equal(0, Diamonds);
-        Assert.Equal(1400, Coins);
-        Assert.Equal("1400", DataBase.GetSecureString(DataBase.Keys.Coins, MainMenu.FinalAppleId));
-        Assert.Equal("0", DataBase.GetSecureString(DataBase.Keys.Diamonds, MainMenu.FinalAppleId));
-        Assert.Null(Actions.Find("BuyConfirmation"));
-        Assert.Null(Actions.Find("MoneyScreen"));
-        NoErrors();
-    }
-
-    [Fact]
     public void DiamondPackIsUnpaidAndARaisedPaidPurchaseIsRefusedByTheServer()
     {
         PurchaseManager.ISInitialize = false;
@@ -149,6 +133,12 @@ public class ShopTests : SceneTest
         Assert.False(Waiting);
         Assert.Equal(10, Diamonds);
         Assert.Equal("10", DataBase.GetSecureString(DataBase.Keys.Diamonds, MainMenu.FinalAppleId));
+        // The purchase log reaches the server; nothing was bought: no analytics transaction, no purchase tag.
+        Until(() => Server.Received.Length == 4);   // the cancelled purchase's two logs came first
+        Assert.Contains(Server.Received, l => l.Contains("orderId: test-order purchaseToken: test-token ID: Diamonds_C"));
+        Assert.Contains(Server.Received, l => l.Contains("Error in PUrchasing Item") && l.Contains("PAckageId: Diamonds_C"));
+        Assert.DoesNotContain(UnityAnalytics.Calls, c => c.StartsWith("Transaction"));
+        Assert.Empty(OneSignal.Tags);
         NoErrors();
     }
 
@@ -171,20 +161,6 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void MapCountersAndTheShopsOwnFollowAnExchange()
-    {
-        OnMap();
-        Open("Map/Coins/Add");
-        Play("click " + Pack(1) + "/DiamondButtton", "wait 0.5", "click BuyConfirmation/DiamondButtton", "wait 0.5");
-        Assert.Equal("700", TextOf("Map/Coins/Value"));
-        Assert.Equal("5", TextOf("Map/Diamonds/Value"));
-        Open("Map/Diamonds/Add");
-        Assert.Equal("700", TextOf("MoneyScreen/CoinCount/Image/Dis"));
-        Assert.Equal("5", TextOf("MoneyScreen/AlmasCount/Image/Dis"));
-        NoErrors();
-    }
-
-    [Fact]
     public void ShopActionsFileExchangesDiamondsForCoins()
     {
         OnMenu();
@@ -192,6 +168,14 @@ public class ShopTests : SceneTest
         Assert.Contains("Value \"700\"", Screen.ToString());
         Assert.Equal("700", TextOf("Menu/Coins/Value"));
         Assert.Equal("5", TextOf("Menu/Diamonds/Value"));
+        Assert.Equal(new[] { "700", "5" }, new[] { DataBase.GetSecureString(DataBase.Keys.Coins, MainMenu.FinalAppleId),
+            DataBase.GetSecureString(DataBase.Keys.Diamonds, MainMenu.FinalAppleId) });
+        Assert.Null(Actions.Find("BuyConfirmation"));
+        Assert.Null(Actions.Find("MoneyScreen"));
+        // The shop's own counters follow too.
+        Open("Menu/Diamonds/Add");
+        Assert.Equal("700", TextOf("MoneyScreen/CoinCount/Image/Dis"));
+        Assert.Equal("5", TextOf("MoneyScreen/AlmasCount/Image/Dis"));
         NoErrors();
     }
 

@@ -36,23 +36,6 @@ public class SmallPartsTests : GameTest
     }
 
     [Fact]
-    public void ClockStandsStillWhilePausedAndForTheFreeze()
-    {
-        GameTimeManager clock = Clock();
-        Player.Run(3.1f);
-        Assert.Equal("0 : 2", clock.GetCurrentTime());
-        Time.timeScale = 0;
-        Player.Run(5f);
-        Assert.Equal("0 : 2", clock.GetCurrentTime());
-        Time.timeScale = 1;
-        clock.StopTime();
-        Player.Run(20f);
-        Assert.Equal("0 : 2", clock.GetCurrentTime());
-        Player.Run(3f);
-        Assert.Equal("0 : 5", clock.GetCurrentTime());
-    }
-
-    [Fact]
     public void SeparatorGroupsThousandsAndLeavesOtherTextAlone()
     {
         Text label = Add<Text>("Coins");

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class SkeletonAnimation : MonoBehaviour {
 	public float timeScale = 1;
-	public bool loop;
 	public int SlotCount = 9;	// stand-in skeleton data: every skeleton has this many slots
 
 	Spine.AnimationState _state;
@@ -13,11 +12,8 @@ public class SkeletonAnimation : MonoBehaviour {
 	public Spine.AnimationState state { get { Init(); return _state; } }
 	public Spine.Skeleton skeleton { get { Init(); return _skeleton; } }
 
-	/// <summary>The current animation of track 0; setting it starts that animation (with `loop`).</summary>
-	public string AnimationName {
-		get { return state.CurrentName; }
-		set { state.SetAnimation(0, value, loop); }
-	}
+	/// <summary>The current animation of track 0.</summary>
+	public string AnimationName { get { return state.CurrentName; } }
 
 	// A clone copies the fields; its Awake gives it its own state and skeleton.
 	void Awake() {

@@ -1,14 +1,12 @@
-// Stand-in for UnityEngine.Animator (Unity 4.6): keeps the speed, the last trigger and the current state name (the host may set it); nothing animates.
+// Stand-in for UnityEngine.Animator (Unity 4.6): keeps the speed; nothing animates, so no state is ever current.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public string currentState = "";
-        public string lastTrigger;
 
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(currentState); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
     }
 }

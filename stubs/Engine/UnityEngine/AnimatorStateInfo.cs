@@ -1,12 +1,8 @@
-// Stand-in for UnityEngine.AnimatorStateInfo (Unity 4.6): the name of an Animator's current state.
+// Stand-in for UnityEngine.AnimatorStateInfo (Unity 4.6): an Animator's current state; the stand-in has none.
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        readonly string stateName;
-
-        public AnimatorStateInfo(string stateName) { this.stateName = stateName; }
-
-        public bool IsName(string name) { return name == stateName; }
+        public bool IsName(string name) { return false; }
     }
 }

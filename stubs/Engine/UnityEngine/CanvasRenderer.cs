@@ -6,12 +6,11 @@ namespace UnityEngine
     public class CanvasRenderer : Component
     {
         public Material material;
-        public Texture texture;
         public List<UIVertex> vertices = new List<UIVertex>();
 
-        public void Clear() { material = null; texture = null; vertices = new List<UIVertex>(); }
+        public void Clear() { material = null; vertices = new List<UIVertex>(); }
 
-        public void SetMaterial(Material material, Texture texture) { this.material = material; this.texture = texture; }
+        public void SetMaterial(Material material, Texture texture) { this.material = material; }
 
         public void SetVertices(List<UIVertex> vertices) { this.vertices = new List<UIVertex>(vertices); }
     }

@@ -6,7 +6,7 @@ using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 	public enum EaseType { linear }
 
 	Vector3 from, to;
@@ -41,7 +41,6 @@ public class iTween : MonoBehaviour {
 			Destroy(this);
 			return;
 		}
-		if (loopType == LoopType.loop) t %= 1;
 		if (loopType == LoopType.pingPong) { t %= 2; if (t > 1) t = 2 - t; }
 		transform.localScale = Vector3.Lerp(from, to, t);
 	}

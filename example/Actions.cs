@@ -1,5 +1,5 @@
 // Stand-in for the player's taps and for the screen: one action a line
-// (click PATH, type PATH TEXT, key escape, wait SECONDS, show [PATH], scene; # starts a comment).
+// (click PATH, type PATH TEXT, key escape, drag DX DY, wait SECONDS, show [PATH], scene; # starts a comment).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -29,6 +29,10 @@ public static class Actions
                 Player.KeyDown(KeyCode.Escape);
                 Player.Frame();
                 break;
+            case "drag":
+                string[] d = arg.Split(' ');
+                Drag(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)));
+                break;
             case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "show": output.Write(Show(arg)); break;
             case "scene": output.WriteLine(Player.LoadedScene); break;
@@ -37,9 +41,9 @@ public static class Actions
     }
 
     /// <summary>
-    /// Set by the example when it talks to a server: `wait` then also lets that much real time pass (one frame a
-    /// Player.FrameDelta), as on a device, so the server's answers arrive in it; otherwise (and in tests) the frames
-    /// run at once.
+    /// Set by the example: `wait` then also lets that much real time pass (one frame a Player.FrameDelta), as on a
+    /// device, so the answers to the game's requests (or their failure, offline) arrive in it as in play; in tests
+    /// the frames run at once.
     /// </summary>
     public static bool RealTime;
 
@@ -55,11 +59,22 @@ public static class Actions
         }
     }
 
+    /// <summary>One finger on the screen: it touches down, moves by delta and lifts, a frame each.</summary>
+    static void Drag(Vector2 delta)
+    {
+        Player.TouchScreen(TouchPhase.Began, Vector2.zero);
+        Player.Frame();
+        Player.TouchScreen(TouchPhase.Moved, delta);
+        Player.Frame();
+        Player.TouchScreen(TouchPhase.Ended, Vector2.zero);
+        Player.Frame();
+    }
+
     /// <summary>True for the actions that change the game (the host runs a few frames after them).</summary>
     public static bool Acts(string line)
     {
         line = line.Trim();
-        return line.StartsWith("click ") || line.StartsWith("type ") || line.StartsWith("key ");
+        return line.StartsWith("click ") || line.StartsWith("type ") || line.StartsWith("key ") || line.StartsWith("drag ");
     }
 
     /// <summary>
@@ -108,7 +123,7 @@ public static class Actions
         else if (!Tappable(button)) output.WriteLine("click: " + path + " is not interactable");
         else
         {
-            button.onClick.Invoke();
+            Player.Logged(button.onClick.Invoke);
             Player.Frame();
         }
     }
@@ -157,6 +172,11 @@ public static class Actions
         // A disabled Image is not drawn; a material (the technology screen's grey) follows the sprite in braces.
         if (t.GetComponent<Image>() is Image image && image.enabled && image.sprite != null)
             sb.Append(" [").Append(image.sprite.name).Append(']').Append(image.material != null ? " {" + image.material.name + "}" : "");
+        // A sprite in the world: its sorting order (higher is drawn over lower) and its alpha when below 1.
+        if (t.GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr.enabled && sr.sprite != null)
+            sb.Append(" [").Append(sr.sprite.name).Append(']').Append(sr.sortingOrder != 0 ? " order " + sr.sortingOrder : "")
+              .Append(sr.color.a < 1 ? " alpha " + sr.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "");
+        if (t.GetComponent<Camera>() != null) sb.Append(" at ").Append(t.position);
         if (t.GetComponent<Button>() is Button button) sb.Append(Tappable(button) ? " <button>" : " <button off>");
         sb.AppendLine();
         WriteAll(Children(t), depth + 1, sb);

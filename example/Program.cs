@@ -12,12 +12,10 @@ static class Program
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             if (args[i] == "--save") Player.PersistentDataPath = args[i + 1];
-            if (args[i] == "--server")
-            {
-                server = args[i + 1];
-                Actions.RealTime = true;   // its answers take real time: so does `wait`
-            }
+            if (args[i] == "--server") server = args[i + 1];
         }
+        // Answers (and failures, offline) take real time: so does `wait`.
+        Actions.RealTime = true;
         var uri = new Uri(server);
         Client.Ip = uri.Scheme + "://" + uri.Host;
         Client.Port = ":" + uri.Port + uri.AbsolutePath;

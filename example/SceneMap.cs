@@ -27,6 +27,9 @@ public static class SceneMap
         GameObject backs = Node("Backgrounds", map), trucks = Node("Trucks", map);
         GameObject seasons = Node("Seasons", map, typeof(ScrollRect));
         mm.FirstScroll = seasons.GetComponent<ScrollRect>();
+        // Scrolling the seasons fades their backgrounds (OnValuChange); scrolling a season's panels fills its dots
+        // (OnValuChange_2).
+        mm.FirstScroll.onValueChanged.AddListener(mm.OnValuChange);
         mm.snap = Snap(seasons, 4);
         mm.SeasonBack = new SpriteRenderer[4];
         mm.AnimatedTrucks = new GameObject[4];
@@ -45,6 +48,7 @@ public static class SceneMap
             Img("Icon", season, mm.Season_4_Icon[i]);
             GameObject scroll = Off(Node("LevelScroll", season, typeof(ScrollRect)));
             mm.ScrollsInLevel[i] = scroll.GetComponent<ScrollRect>();
+            mm.ScrollsInLevel[i].onValueChanged.AddListener(mm.OnValuChange_2);
             mm.LevelSnap[i] = Snap(scroll, 2);
             GameObject panel = Node("Panel", scroll);
             Node("Levels_1", panel);

@@ -255,6 +255,18 @@ public class InLevelTests : SceneTest
     }
 
     [Fact]
+    public void AFingersDragPansTheLevelsCameraTheOtherWay()
+    {
+        StartLevel(1);
+        Transform camera = Find("Main Camera").transform;
+        Play("drag -20 0");
+        Assert.True(camera.position.x > 0 && camera.position.y == 0);
+        Play("drag 0 30");
+        Assert.True(camera.position.y < 0);
+        NoErrors();
+    }
+
+    [Fact]
     public void EachSeasonHasItsWeatherPrefabBackgroundAndFence()
     {
         Finished(90);

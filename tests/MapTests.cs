@@ -73,6 +73,8 @@ public class MapTests : SceneTest
             .Where(row => TextOf(row + "Name") != "").Select(row => TextOf(row + "Name") + " " + TextOf(row + value)));
     }
 
+    static SpriteRenderer Back(string season) { return Find("Map/Backgrounds/" + season).GetComponent<SpriteRenderer>(); }
+
     static string Digits(string path) { return string.Concat(new[] { "M10", "M", "S10", "S" }.Select(d => TextOf(path + "/" + d))); }
 
     [Fact]
@@ -81,9 +83,13 @@ public class MapTests : SceneTest
         Finished(Enumerable.Range(1, 31).Select(i => (i == 1 ? 4 : i == 2 ? 2 : 3, 100)).ToArray());
         DataBase.SetInt(DataBase.Keys.LastTempLevel, 31);
         ToMap();
-        // From the menu the map stays on the seasons, snapped to the last played level's season (summer).
+        // From the menu the map stays on the seasons, snapped to the last played level's season (summer), whose
+        // background has faded in over spring's; back to spring, spring's fades in over it.
         Assert.True(Shown("Map/Seasons/Summer/Button") && !Shown("Map/Seasons/Summer/LevelScroll"));
-        Play("click Map/SeasonDots/Dots/Dot_1", "wait 1", "click Map/Seasons/Spring/Button", "wait 1");
+        Assert.True(Back("Summer").sortingOrder > Back("Spring").sortingOrder && Back("Summer").color.a == 1);
+        Play("click Map/SeasonDots/Dots/Dot_1", "wait 1");
+        Assert.True(Back("Spring").sortingOrder > Back("Summer").sortingOrder && Back("Spring").color.a == 1);
+        Play("click Map/Seasons/Spring/Button", "wait 1");
         Assert.Equal("medal_gold", Find(Spring + "1/Ok/Medal").GetComponent<Image>().sprite.name);
         Assert.Equal("medal_bronze", Find(Spring + "2/Ok/Medal").GetComponent<Image>().sprite.name);
         Play("key escape", "click Map/SeasonDots/Dots/Dot_2", "wait 1", "click Map/Seasons/Summer/Button", "wait 1");

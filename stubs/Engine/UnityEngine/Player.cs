@@ -244,7 +244,14 @@ namespace UnityEngine
 
         static void Call(MethodInfo m, object target)
         {
-            try { m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null); }
+            Logged(() => m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null));
+        }
+
+        // Runs the script code; an exception it throws is written to Output and play goes on (as Unity logs it; the
+        // host's taps go through here too).
+        public static void Logged(Action call)
+        {
+            try { call(); }
             catch (Exception e) { Output(e.ToString()); }
         }
 
@@ -319,13 +326,8 @@ namespace UnityEngine
 
         static void Step(Coroutine k)
         {
-            bool more;
-            try { more = k.routine.MoveNext(); }
-            catch (Exception e)
-            {
-                Output(e.ToString());
-                more = false;
-            }
+            bool more = false;
+            Logged(() => more = k.routine.MoveNext());
             if (k.stopped) return;
             if (!more)
             {

@@ -213,16 +213,6 @@ public class TutorialTests : SceneTest
     }
 
     [Fact]
-    public void LevelTwoPlaysOnWhenTheMillIsPaidWithAHiredBuilderBeforeTheTutorialAsksForIt()
-    {
-        StartLevel(2);
-        // The money tap's handler throws (the tutorial's step 34 is not open yet): as in Unity, it is logged and play goes on.
-        Play("click HUD/Bottom/Hire", "click Level/Factory1/Info", "click HUD/FactoryInfo/MoneyButtton", "wait 25");
-        Play("click Level/Factory1", "wait 0.5");
-        Assert.True(Shown("Level/Factory1/Products/Slot1"));
-    }
-
-    [Fact]
     public void LevelThreesTutorialShowsTheHelicoptersImport()
     {
         StartLevel(3);

@@ -170,7 +170,7 @@ public class CameraMove : MonoBehaviour
 	
 	/// <summary>
 	/// Slows MoveVector toward zero by DragVector per second on each axis, and stops both axes once
-	/// either one crosses zero.
+	/// either one crosses zero; an axis already at zero (a straight swipe) is left alone.
 	/// </summary>
 	void drage()
 	{
@@ -187,7 +187,7 @@ public class CameraMove : MonoBehaviour
 					IsStopY=true;
 				}
 			}
-			else
+			else if(MoveVector.x>0)
 			{
 				MoveVector=new Vector2(-DragVector.x*Time.deltaTime+MoveVector.x,MoveVector.y);
 				if(MoveVector.x<=0)
@@ -209,7 +209,7 @@ public class CameraMove : MonoBehaviour
 					IsStopX=true;
 				}
 			}
-			else
+			else if(MoveVector.y>0)
 			{
 				MoveVector=new Vector2(MoveVector.x,MoveVector.y-DragVector.y*Time.deltaTime);
 				if(MoveVector.y<=0)

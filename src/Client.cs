@@ -37,7 +37,7 @@ public class Client : MonoBehaviour
 
     public string Pie;
     public int PieNumber;
-    public static string Ip = "http://game-api.example";
+    public static string Ip = "https://game-api.example";
     public static string Port = ":2052/";
     public static string StoreServer = "http://203.0.113.10:5000/";
     private string LastProductId;
@@ -716,7 +716,7 @@ public class Client : MonoBehaviour
                     default:
                         if (Callback != null)
                         {
-                            Callback(www.error, "-1");
+                            Callback(www.text, "-1");
                         }
                         break;
                 }
@@ -896,7 +896,7 @@ public class Client : MonoBehaviour
             RankPlayer[] k = (new RankPlayer[u1.Length]);
             for (int i = 0; i < u1.Length; i++)
             {
-                u1[i] = u1[i].Remove(0, 2);
+                u1[i] = u1[i].Remove(0, u1[i].IndexOf('\'') + 1);
                 u1[i] = u1[i].Remove(u1[i].Length - 1, 1);
                 RankPlayer temp = new RankPlayer(u2[i], u1[i]);
 

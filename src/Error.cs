@@ -10,6 +10,8 @@ public class Error : MonoBehaviour
 {
 	public static Error Insatnce;
 	public Text ErrorText;
+	// Counts the openings, so the timers of an earlier one leave a later one alone.
+	private int Opened;
 
 	private void Awake(){
 		Insatnce = this;
@@ -29,9 +31,11 @@ public class Error : MonoBehaviour
 	private void DeaCtivateWindows() {
 		StartCoroutine(ScaleUp(transform,Vector3.one,Vector3.zero,0.15f));
 		// Deactivated after 0.2 seconds, just past the 0.15 second shrink, so the scale-down can
-		// finish.
+		// finish; unless it was opened again meanwhile.
+		int opening = Opened;
 		MyTime.IInvoke(()=>{
-			gameObject.SetActive(false);
+			if (opening == Opened)
+				gameObject.SetActive(false);
 		},0.2f);
 	}
 
@@ -57,9 +61,11 @@ public class Error : MonoBehaviour
 		// UI.
 		ErrorText.text = NBidi.NBidi.LogicalToVisual("خطا در برقراری ارتباط");
 
-		// Closes itself 2 seconds after opening.
+		// Closes itself 2 seconds after the last opening.
+		int opening = ++Opened;
 		MyTime.IInvoke(()=>{
-			DeaCtivateWindows();
+			if (opening == Opened)
+				DeaCtivateWindows();
 		},2);
 	}
 }

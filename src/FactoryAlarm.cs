@@ -36,8 +36,9 @@ public class FactoryAlarm : MonoBehaviour
 		}
 		// One anchor is placed for all icons, so they share the position of the last call.
 		_rect.anchoredPosition = WorldToCanvas(Pos);
-		// Clear cancels any earlier pending Clear, so only the latest call's timer is pending;
+		// An earlier pending Clear is cancelled, so only the latest call's timer is pending;
 		// icons from all calls are removed together.
+		CancelInvoke("Clear");
 		Invoke("Clear", 2);
 	}
 	// Update is called once per frame

@@ -327,8 +327,8 @@ public class GameGoal : MonoBehaviour
 
     /// <summary>
     /// The money target is met when mon is at least Money. Unlike products, it can go back to unmet
-    /// if mon drops later. Each call with enough money while products are done fires the completion
-    /// event again.
+    /// if mon drops later. The completion event fires once, on the first call with enough money
+    /// while products are done.
     /// </summary>
     public void CheakMoneyGoal(int mon)
     {
@@ -337,7 +337,7 @@ public class GameGoal : MonoBehaviour
         {
             MoneyDone = true;
 
-            if (ProductDone)
+            if (ProductDone && !GoalDone)
             {
                 GoalDone = true;
                 _GameTime.enabled = false;

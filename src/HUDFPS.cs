@@ -31,9 +31,11 @@ public class HUDFPS : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
+		// A paused game (timeScale 0, so deltaTime 0) has no rate: its frames are not counted.
+		if (Time.deltaTime == 0)
+			return;
 		timeleft -= Time.deltaTime;
-		// Adds each frame's instantaneous rate scaled by timeScale; a paused game (timeScale 0)
-		// adds zero.
+		// Adds each frame's instantaneous rate scaled by timeScale.
 		accum += Time.timeScale/Time.deltaTime;
 		++frames;
 		

@@ -415,6 +415,7 @@ public class MoneyScreenManager : MonoBehaviour
 			MoneyScreenRoot.GetComponent<CanvasGroup> ().blocksRaycasts = false;
 			MoneyScreenRoot.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 			MoneyScreenRoot.gameObject.SetActive(false);
+			ShopAlreadyClicked = false;
 		}, 0.25f);
 
 		Move.Instance.TweenfloatCAnvasGroupAlpha (MoneyScreenRoot.GetComponent<CanvasGroup>(),1,0,0.25f,true);
@@ -422,9 +423,8 @@ public class MoneyScreenManager : MonoBehaviour
 		if (Hud_Manager.Instance) {
 			Hud_Manager.Instance.CloseMoneyScreen ();	
 		}
-		// Cleared immediately, not after the fade, so the shop can be reopened during the closing
-		// animation.
-		ShopAlreadyClicked = false;
+		// ShopAlreadyClicked is cleared with the deferred hide, so the shop is not reopened under
+		// the closing fade.
 	}
 	public void OnDiamondNormalClicked(){
 		AudioManager.Instance.ButtonDown ();

@@ -370,10 +370,10 @@ public class PoolManager : MonoBehaviour
 				return Builder_Objects [j];
 			}
 		}
-		// Extra builders are not added to the list and their TravelSpeed is not set here, so they
-		// keep the prefab's speed.
+		// Extra builders are not added to the list; they get the upgraded speed as the pooled ones do.
 		Transform T = Instantiate (Builder_Prefab_BackUp, Vector3.zero, Quaternion.identity) as Transform;
 		T.parent = ObjectsParent;
+		T.GetComponent<MoveToWaypoint> ().TravelSpeed = BuilderSpeed;
 
 
 		return T;
@@ -510,12 +510,12 @@ public class PoolManager : MonoBehaviour
 				return MoneyUpping [j];
 			}
 		}
-		// Overflow pop-ups are scaled to 1 instead of the 1.1 used at fill time.
+		// Overflow pop-ups get the 1.1 scale used at fill time.
 		Transform T = Instantiate (MoneyUppingPrefab, Vector3.zero, Quaternion.identity) as Transform;
 		T.gameObject.SetActive (true);
 		T.parent = MoneyUppingPArent;
 		T.localPosition = Vector3.zero;
-		T.localScale = Vector3.one;
+		T.localScale = new Vector3 (1.1f, 1.1f, 1.1f);
 		MoneyUpping.Add (T);
 		return T;
 	}
@@ -533,7 +533,7 @@ public class PoolManager : MonoBehaviour
 		T.gameObject.SetActive (true);
 		T.parent = DiamondUppingPArent;
 		T.localPosition = Vector3.zero;
-		T.localScale = Vector3.one;
+		T.localScale = new Vector3 (1.1f, 1.1f, 1.1f);
 		DiamondUpping.Add (T);
 		return T;
 	}

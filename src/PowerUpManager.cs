@@ -86,13 +86,13 @@ public class PowerUpManager : MonoBehaviour
                 JuiceUp.Instance.FillImage(FrozenIcons[0].transform.GetChild(0).GetComponent<Image>(),
                                            20, true, true);
                 // Lockk0 blocks reselecting the freeze while it runs; after 20 seconds time
-                // restarts and the freeze button is hidden.
+                // restarts, the freeze is deselected and its button is hidden.
                 GameTime.StopTime();
                 Lockk0 = true;
                 MyTime.IInvoke(() =>
                  {
                      GameTime.PlayTime();
-                     OnCancelClicked();
+                     SetDeSelected(0);
                      PowerUps[0].parent.gameObject.SetActive(false);
                      Takhteback[0].SetActive(false);
                      // Toggles the second backing panel in the callback; the storage purchase

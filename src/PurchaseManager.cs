@@ -49,6 +49,8 @@ public class PurchaseManager : MonoBehaviour
         StoreEvents.OnItemPurchased -= onItemPurchased;
         StoreEvents.OnGoodEquipped -= onGoodEquipped;
         StoreEvents.OnUnexpectedErrorInStore -= onUnexpectedErrorInStore;
+        StoreEvents.OnIabServiceStarted -= onIabServiceStarted;
+        StoreEvents.OnIabServiceStopped -= onIabServiceStopped;
     }
 
     private void Start()
@@ -421,7 +423,7 @@ public class PurchaseManager : MonoBehaviour
 
     public void onBillingSupported()
     {
-        InGameLoading.SetActive(true);
+        InGameLoading.SetActive(false);
         if (AA)
         {
             AA.text += "onBillingSupported\n";

@@ -103,9 +103,9 @@ public class RegisterManager : MonoBehaviour
 
         LoginError.gameObject.SetActive(false);
 
-        // Only the first two LoginDetails entries (username and email) are required; an empty one
+        // All three LoginDetails entries (username, email and password) are required; an empty one
         // shows error 0 and nothing is sent.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             if (LoginDetails[i].text.Length == 0)
             {
@@ -143,8 +143,8 @@ public class RegisterManager : MonoBehaviour
         // The flag is cleared by CreateError, which every server reply reaches, so the timeout
         // below only reports error 6 when no reply came within 6 seconds.
         waitingforServer = true;
-        // The password argument is a fixed string; LoginDetails[1] is passed as the email.
-        Client.Instance.SetRegisterUser(LoginDetails[0].text, LoginDetails[1].text, "123456", RegisterUserCallback);
+        // LoginDetails[1] is passed as the email and LoginDetails[2] as the password.
+        Client.Instance.SetRegisterUser(LoginDetails[0].text, LoginDetails[1].text, LoginDetails[2].text, RegisterUserCallback);
         MyTime.IInvoke(() =>
             {
                 InGameLoading.SetActive(false);

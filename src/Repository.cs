@@ -413,7 +413,9 @@ public class Repository : MonoBehaviour
         ReposCurrentLevel.text = CurrentLevel.ToString();
 
         ReposNextLevel.text = (CurrentLevel + 1).ToString();
-        MoneyUpgradeCost.text = UpgradeCost[CurrentLevel].ToString();
+        // Past the last cost (level 10 and up) there is no upgrade to price.
+        if (CurrentLevel < UpgradeCost.Length)
+            MoneyUpgradeCost.text = UpgradeCost[CurrentLevel].ToString();
 
     }
 

@@ -63,7 +63,7 @@ public class RotateArPlanet : MonoBehaviour {
 
 	public void FlipRotation()
 	{
-		   _transform.localScale = new Vector3(_transform.lossyScale.x, _transform.lossyScale.y ,  _transform.lossyScale.z * -1);
+		   _transform.localScale = new Vector3(_transform.localScale.x, _transform.localScale.y ,  _transform.localScale.z * -1);
 		
 		print("FlipRotation");
 		if(ISRotate)

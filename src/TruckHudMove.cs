@@ -29,6 +29,8 @@ public class TruckHudMove : MonoBehaviour {
 	Animator _Animator ;
 	float rate ;
 	float fff ;
+	// Counts the trips, so the timers of an earlier trip leave a later one alone.
+	int Trip ;
 	void Start () {
 		if (valueText){
 			Value = valueText.transform.parent.gameObject ;
@@ -90,7 +92,9 @@ public class TruckHudMove : MonoBehaviour {
 			_Animator.SetTrigger ("Play");
 		}
 		// At the halfway point the direction flips, fff resets, and the body is mirrored around Y.
+		int trip = ++Trip ;
 		MyTime.IInvoke (()=>{
+			if (trip != Trip) return ;
 			ISRaft = false ;
 			fff = 0 ;
 			thisTransform.rotation = Quaternion.Euler (0,180,0);
@@ -100,6 +104,7 @@ public class TruckHudMove : MonoBehaviour {
 		// At the end the vehicle stops, the amount label is hidden and the animator returns to
 		// idle. Update resets fff while inactive.
 		MyTime.IInvoke (()=>{
+			if (trip != Trip) return ;
 			ISRaft = false ;
 			IsActive = false ;
 			thisTransform.rotation = Quaternion.Euler (0,0,0);
@@ -129,12 +134,15 @@ public class TruckHudMove : MonoBehaviour {
 		if (_Animator) {
 			_Animator.SetTrigger ("Play");
 		}
+		int trip = ++Trip ;
 		MyTime.IInvoke (()=>{
+			if (trip != Trip) return ;
 			ISRaft = false ;
 			fff = 0 ;
 			thisTransform.rotation = Quaternion.Euler (0,180,0);
 		} , _time/2);
 		MyTime.IInvoke (()=>{
+			if (trip != Trip) return ;
 			ISRaft = false ;
 			IsActive = false ;
 			thisTransform.rotation = Quaternion.Euler (0,0,0);

@@ -940,8 +940,8 @@ public class Tutorial : MonoBehaviour
     public void Level2_OnPart_30_i_clicked()
     {
         // When step 30 is not showing, the same info click is passed on to the step 33 handler.
-        // That handler does nothing unless Level_33 is active, which lets one button serve both
-        // steps. If step 33 was never started, Level2_33 is null and the check throws.
+        // That handler does nothing unless Level_33 was started and is active, which lets one
+        // button serve both steps.
         if (Level2_30.activeSelf)
         {
             Level2_30.SetActive(false);
@@ -982,7 +982,7 @@ public class Tutorial : MonoBehaviour
     }
     public void Level2_OnPart_33_i_clicked()
     {
-        if (Level2_33.activeSelf)
+        if (Level2_33 && Level2_33.activeSelf)
         {
 
 
@@ -1315,10 +1315,11 @@ public class Tutorial : MonoBehaviour
         if (_63Right)
         {
             Level3_63.SetActive(false);
-            // The back button comes back on when level tutorial 3 is done. _63Right is never
-            // cleared, so later import clicks write the key again and hide Level_63 again.
+            // The back button comes back on when level tutorial 3 is done; later import clicks
+            // do nothing here.
             DataBase.SetInt(DataBase.Keys.LevelTutorial3, 1);
             Levels.BackBattonEnabled = true;
+            _63Right = false;
         }
     }
     #endregion

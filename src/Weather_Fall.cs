@@ -78,9 +78,8 @@ public class Weather_Fall : MonoBehaviour {
     
     void Spring_Type_1()
     {
-        // Integer division happens before the float conversion: Weather_Length 60 gives 5, but 65
-        // also gives 5, and anything under 12 gives 0.
-        float DrPeper = Weather_Length / 12;
+        // The unit is a twelfth of Weather_Length: 60 gives 5, and 65 about 5.42.
+        float DrPeper = Weather_Length / 12.0f;
         float sunny1 = DrPeper * 1;
         float thunder = 2.0f;
         float rain = DrPeper * 5;
@@ -109,7 +108,7 @@ public class Weather_Fall : MonoBehaviour {
     {
         // Length split into 8 units: 1 sunny, 3 rain, 3 wind, 1 tail; the 2 s thunder comes on top
         // of these.
-        float DrPeper = Weather_Length / 8;
+        float DrPeper = Weather_Length / 8.0f;
         float sunny1 = DrPeper * 1;
         float thunder = 2.0f;
         float rain = DrPeper * 3;
@@ -134,7 +133,7 @@ public class Weather_Fall : MonoBehaviour {
     {
        
         // Length split into 11 units, but only 1+3+3+3 plus the 1-unit tail are scheduled.
-        float DrPeper = Weather_Length / 11;
+        float DrPeper = Weather_Length / 11.0f;
         float sunny1 = DrPeper * 1;
         float Leav = DrPeper * 3;
         float rain = DrPeper * 3;

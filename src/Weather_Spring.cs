@@ -77,9 +77,8 @@ public class Weather_Spring : MonoBehaviour {
     }
     void Spring_Type_1()
     {
-        // Integer division: lengths under 10 give a zero unit, so only the fixed 2 s thunder is
-        // left.
-        float DrPeper = Weather_Length / 10;
+        // The unit is a tenth of Weather_Length; the fixed 2 s thunder comes on top.
+        float DrPeper = Weather_Length / 10.0f;
         float sunny1 = DrPeper * 2;
         float thunder = 2.0f;
         float rain = DrPeper * 6;

@@ -67,9 +67,8 @@ public class Weather_Summer : MonoBehaviour {
     }
     void Spring_Type_1()
     {
-        // Integer division: for example a length of 60 gives a unit of 5, so wind is 20 s and
-        // leaves 25 s.
-        float DrPeper = Weather_Length / 12;
+        // For example a length of 60 gives a unit of 5, so wind is 20 s and leaves 25 s.
+        float DrPeper = Weather_Length / 12.0f;
         float sunny1 = DrPeper * 1;
         float Wind = DrPeper * 4;
         float Leaeves = DrPeper * 5;
@@ -86,8 +85,8 @@ public class Weather_Summer : MonoBehaviour {
 
     void Spring_Type_2()
     {
-        // Wind takes 5 of the 7 units; a length under 7 gives zero spans throughout.
-        float DrPeper = Weather_Length / 7;
+        // Wind takes 5 of the 7 units.
+        float DrPeper = Weather_Length / 7.0f;
         float sunny1 = DrPeper * 1;
         float Wind = DrPeper * 5;
         CloudSpeed = Wind;
@@ -99,7 +98,7 @@ public class Weather_Summer : MonoBehaviour {
 
     void Spring_Type_3()
     {
-        float DrPeper = Weather_Length / 12;
+        float DrPeper = Weather_Length / 12.0f;
         float sunny1 = DrPeper * 1;
         float Wind = DrPeper * 3;
         float Leaeves = DrPeper * 5;

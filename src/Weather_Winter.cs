@@ -63,7 +63,7 @@ public class Weather_Winter : MonoBehaviour {
 
         // A length of 50 gives a unit of 5: wind 15 s, snow 25 s, and 50 s in total with the two
         // sunny spans.
-        float DrPeper = Weather_Length / 10;
+        float DrPeper = Weather_Length / 10.0f;
         float sunny1 = DrPeper * 1;
         float Wind = DrPeper * 3;
         float Snow = DrPeper * 5; 
@@ -82,7 +82,7 @@ public class Weather_Winter : MonoBehaviour {
     void Spring_Type_2()
     {
        
-        float DrPeper = Weather_Length / 8;
+        float DrPeper = Weather_Length / 8.0f;
         float sunny1 = DrPeper * 1;
         float Snow = DrPeper * 3;
         float SnowWind = DrPeper * 3;
@@ -100,7 +100,7 @@ public class Weather_Winter : MonoBehaviour {
 
     void Spring_Type_3()
     {
-        float DrPeper = Weather_Length / 11;
+        float DrPeper = Weather_Length / 11.0f;
         float sunny1 = DrPeper * 1;
         float thunder = 2.0f;
         float Wind = DrPeper * 6;

@@ -396,9 +396,8 @@ public class XMLParsing : MonoBehaviour {
 	}
 	public static string getPath(string fileName)
 	{
-		// No separator is inserted, so the file name is appended directly to the folder path
-		// string.
-		return Application.persistentDataPath + fileName;
+		// The file is inside the folder.
+		return Application.persistentDataPath + "/" + fileName;
 	}
 
 	

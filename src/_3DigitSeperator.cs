@@ -53,9 +53,10 @@ public class _3DigitSeperator : MonoBehaviour
 			StringBuilder sb = new StringBuilder();
 			int count = number.Length;
 			string tmpnum = number;
-			// Takes three digits at a time from the right, e.g. "1234567" becomes "1 , 234 , 567".
-			// Formatted output no longer parses as an int, so a later pass leaves it unchanged.
-			while(tmpnum.Length >= 4)
+			// Takes three digits at a time from the right, e.g. "1234567" becomes "1 , 234 , 567";
+			// a minus sign is not a digit. Formatted output no longer parses as an int, so a later
+			// pass leaves it unchanged.
+			while(tmpnum.TrimStart('-').Length >= 4)
 			{				
 				sb.Insert(0, " , " + tmpnum.Substring(tmpnum.Length - 3, 3));
 				tmpnum = tmpnum.Substring(0, tmpnum.Length - 3);

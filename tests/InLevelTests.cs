@@ -247,6 +247,17 @@ public class InLevelTests : SceneTest
     }
 
     [Fact]
+    public void AWarehouseAtItsLargestShowsItsUpgradeCardFull()
+    {
+        Save(DataBase.Keys.ActiveRepositoryLevel, "10");
+        StartLevel(1);
+        Play("click Level/Warehouse/Upgrade");
+        Assert.Equal("11", TextOf("HUD/WarehouseUpgrade/Next"));
+        Assert.True(Shown("HUD/WarehouseUpgrade/FullError") && !Shown("HUD/WarehouseUpgrade/Money"));
+        NoErrors();
+    }
+
+    [Fact]
     public void AFingersDragPansTheLevelsCameraTheOtherWay()
     {
         StartLevel(1);

@@ -58,6 +58,8 @@ public class LevelTests : SceneTest
         Assert.Contains("  Value\n    Text \"20\"", screen.Replace("\r", ""));
         // The results: gold (the page's own medal), its 80 coins, the coin total, the time within the gold band.
         Assert.Contains("MEdal [medal_gold]", screen);
+        // Once: the truck's pay after the goal does not finish the level again.
+        Assert.Single(Log, l => l == "InGoldenTime");
         Assert.Contains("CValue \"80\"", screen);
         Assert.Contains("CValue \"280\"", screen);
         int time = int.Parse(Saved(DataBase.Keys.LevelTimeStatue).Split(',')[0]);
@@ -216,7 +218,7 @@ public class LevelTests : SceneTest
         StartServer();
         StartGame();
         Play("click Menu/Start", "wait 3", "click Map/Account", "wait 1", "type Account/Login/Username/InputField farmer01",
-            "type Account/Login/Email/InputField farmer01@example.com", "click Account/Login/Button");
+            "type Account/Login/Email/InputField farmer01@example.com", "type Account/Login/Password/InputField secret01", "click Account/Login/Button");
         Until(() => Saved(DataBase.Keys.Username) != "-1", "registered");
         Play("wait 2", "click Map/Seasons/Spring/Button", "wait 1", "click " + Spring + "1", "wait 1", "click Card/Start", "wait 3");
         GrowSixWheat(0);

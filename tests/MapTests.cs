@@ -168,7 +168,7 @@ public class MapTests : SceneTest
         Assert.True(Shown("Card/Register") && !Shown("Card/Global"));
         Play("click Card/Register/Button", "wait 1",
             "type Account/Login/Username/InputField farmer01", "type Account/Login/Email/InputField farmer01@example.com",
-            "click Account/Login/Button");
+            "type Account/Login/Password/InputField secret01", "click Account/Login/Button");
         string upload = "{\"levels\":[\"1\"],\"times\":[\"90\"],\"id\":[\"1\"]}";
         Until(() => Shown("Card/Global/Ranks") && Log.Contains(upload), "the map's refresh: the card's ranks, the local times uploaded");
         Assert.Equal(NBidi.NBidi.LogicalToVisual("با موفقیت ثبت نام کردید"), TextOf("Account/Login/Error"));
@@ -176,6 +176,9 @@ public class MapTests : SceneTest
             new[] { Saved(DataBase.Keys.Username), Saved(DataBase.Keys.username2), Saved(DataBase.Keys.Email) });
         Assert.False(Find("Account/Login/Button").GetComponent<Button>().interactable || Find("Account/Login/Username/InputField").GetComponent<InputField>().interactable);
         Assert.False(Shown("Card/Register"));
+        // The account takes the typed password, not another.
+        Assert.True(Post("login", new { id = "1", password = "secret01" }).TryGetProperty("status", out _));
+        Assert.False(Post("login", new { id = "1", password = "123456" }).TryGetProperty("status", out _));
         // From the map the window shows the account, locked.
         Play("wait 2", "click Card/Close", "wait 1", "click Map/Account", "wait 1");
         Assert.Equal("farmer01", Find("Account/Login/Username/InputField").GetComponent<InputField>().text);
@@ -246,7 +249,7 @@ public class MapTests : SceneTest
         Serve();
         Account("taken01");
         ToMap();
-        Play("click Map/Account", "wait 1");
+        Play("click Map/Account", "wait 1", "type Account/Login/Password/InputField secret01");
         Func<string, string> message = text => NBidi.NBidi.LogicalToVisual(text).Replace('_', (char)0x9d);
         foreach (var (name, email, expected) in new[] {
             ("", "a@example.com", "همه_ی فیلد_ها اجباری می_باشند"),

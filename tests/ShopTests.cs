@@ -118,6 +118,8 @@ public class ShopTests : SceneTest
         PurchaseManager.ISInitialize = false;
         OnMenu();
         Assert.Contains("onSoomlaStoreInitialized", SavedLog);
+        StoreEvents.OnBillingSupported();
+        Assert.False(Waiting);
         Open("Menu/Shop");
         Play("click " + Pack(3) + "/DiamondButtton", "wait 0.5");
         Assert.Equal("3500", TextOf("BuyConfirmation/DiamondButtton/Value"));

@@ -832,17 +832,15 @@ public class Client : MonoBehaviour
             var userReq = Json.Deserialize(www.text) as Dictionary<string, object>;
             string myrank = userReq["rank"].ToString();
             string index = userReq["index"].ToString();
-            RankPlayer[] k = (new RankPlayer[arr.Count]);
+            RankPlayer[] players = (new RankPlayer[arr.Count]);
             for (int i = 0; i < arr.Count; i++)
             {
-                RankPlayer temp = new RankPlayer(arr[i].n.ToString(), arr2[i].str.ToString());
-
-                k[i] = temp;
+                players[i] = new RankPlayer(arr[i].n.ToString(), arr2[i].str.ToString());
 
             }
             if (Callback != null)
             {
-                Callback(k, myrank, int.Parse(index));
+                Callback(players, myrank, int.Parse(index));
             }
 
 
@@ -861,18 +859,16 @@ public class Client : MonoBehaviour
             var userReq = Json.Deserialize(www.text) as Dictionary<string, object>;
             string myrank = userReq["rank"].ToString();
             string index = userReq["index"].ToString();
-            RankPlayer[] k = (new RankPlayer[arr2.Count]);
+            RankPlayer[] players = (new RankPlayer[arr2.Count]);
             for (int i = 0; i < arr2.Count; i++)
             {
-                RankPlayer temp = new RankPlayer(arr[i].n.ToString(), arr2[i].str.ToString());
-
-                k[i] = temp;
+                players[i] = new RankPlayer(arr[i].n.ToString(), arr2[i].str.ToString());
 
             }
 
             if (Callback != null)
             {
-                Callback(k, myrank, int.Parse(index));
+                Callback(players, myrank, int.Parse(index));
             }
         }
     }
@@ -893,21 +889,19 @@ public class Client : MonoBehaviour
             scores = scores.Substring(1, scores.Length - 2);
             string[] u1 = usernames.Split(',');
             string[] u2 = scores.Split(',');
-            RankPlayer[] k = (new RankPlayer[u1.Length]);
+            RankPlayer[] players = (new RankPlayer[u1.Length]);
             for (int i = 0; i < u1.Length; i++)
             {
                 u1[i] = u1[i].Remove(0, u1[i].IndexOf('\'') + 1);
                 u1[i] = u1[i].Remove(u1[i].Length - 1, 1);
-                RankPlayer temp = new RankPlayer(u2[i], u1[i]);
-
-                k[i] = temp;
+                players[i] = new RankPlayer(u2[i], u1[i]);
 
             }
 
 
             if (Callback != null)
             {
-                Callback(k);
+                Callback(players);
             }
 
         }
@@ -933,19 +927,17 @@ public class Client : MonoBehaviour
             scores = scores.Substring(1, scores.Length - 2);
             string[] u1 = usernames.Split(',');
             string[] u2 = scores.Split(',');
-            RankPlayer[] k = (new RankPlayer[u1.Length]);
+            RankPlayer[] players = (new RankPlayer[u1.Length]);
             for (int i = 0; i < u1.Length; i++)
             {
-                RankPlayer temp = new RankPlayer(u2[i], u1[i].Replace("\"", string.Empty));
-
-                k[i] = temp;
+                players[i] = new RankPlayer(u2[i], u1[i].Replace("\"", string.Empty));
 
             }
 
 
             if (Callback != null)
             {
-                Callback(k);
+                Callback(players);
             }
         }
 
@@ -965,18 +957,16 @@ public class Client : MonoBehaviour
 
             string[] u1 = usernames.Split(',');
             string[] u2 = scores.Split(',');
-            RankPlayer[] k = (new RankPlayer[u1.Length]);
+            RankPlayer[] players = (new RankPlayer[u1.Length]);
             for (int i = 0; i < u1.Length; i++)
             {
 
-                RankPlayer temp = new RankPlayer(u2[i], u1[i].Replace("\"", string.Empty));
-
-                k[i] = temp;
+                players[i] = new RankPlayer(u2[i], u1[i].Replace("\"", string.Empty));
 
             }
             if (Callback != null)
             {
-                Callback(k[0]);
+                Callback(players[0]);
             }
         }
 

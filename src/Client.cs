@@ -979,11 +979,11 @@ public class Client : MonoBehaviour
             print(www.text);
             var userReq = Json.Deserialize(www.text) as Dictionary<string, object>;
 
-            string usernames = userReq["levels"].ToString();
+            string levels = userReq["levels"].ToString();
             string scores = userReq["scores"].ToString();
-            usernames = usernames.Substring(1, usernames.Length - 2);
+            levels = levels.Substring(1, levels.Length - 2);
             scores = scores.Substring(1, scores.Length - 2);
-            string[] u1 = usernames.Split(',');
+            string[] u1 = levels.Split(',');
             string[] u2 = scores.Split(',');
             if (Callback != null)
             {
@@ -1011,10 +1011,10 @@ public class Client : MonoBehaviour
         {
             var userReq = Json.Deserialize(www.text) as Dictionary<string, object>;
 
-            string gg = userReq["store"].ToString();
+            string store = userReq["store"].ToString();
             if (Callback != null)
             {
-                Callback(gg);
+                Callback(store);
             }
 
 
@@ -1033,10 +1033,10 @@ public class Client : MonoBehaviour
         {
             var userReq = Json.Deserialize(www.text) as Dictionary<string, object>;
 
-            string gg = userReq["hash"].ToString();
+            string hash = userReq["hash"].ToString();
             if (Callback != null)
             {
-                Callback(gg);
+                Callback(hash);
             }
 
 

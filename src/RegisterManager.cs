@@ -121,7 +121,7 @@ public class RegisterManager : MonoBehaviour
 
         // Only the Latin list is checked below; the Persian list is split but its words are not
         // tested.
-        string[] s = m_inappropriateWordsString.Split(',');
+        string[] badWords = m_inappropriateWordsString.Split(',');
         string[] aWords = faWords.Split('،');
 
 
@@ -130,7 +130,7 @@ public class RegisterManager : MonoBehaviour
         // anywhere is rejected with error -1.
         tmpUserNameString = tmpUserNameString.ToLower();
 
-        foreach (string badWord in s)
+        foreach (string badWord in badWords)
         {
             if (tmpUserNameString.Contains(badWord))
             {

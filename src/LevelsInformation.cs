@@ -279,16 +279,15 @@ public class LevelsInformation : MonoBehaviour
         IsONLINE = true;
         BestPlayers = bestPlayers;
 
-        var res = bestPlayers;
         // An empty name or time means the level has no best player. Time is whole seconds. For
         // example, 125 gives min 2 and sec 5, shown as 02:05.
-        if (res.Name != string.Empty && res.Time != string.Empty)
+        if (bestPlayers.Name != string.Empty && bestPlayers.Time != string.Empty)
         {
-            int Sec = int.Parse(res.Time);
-            BestPlayerName.text = res.Name;
+            int totalSec = int.Parse(bestPlayers.Time);
+            BestPlayerName.text = bestPlayers.Name;
 
-            int min = Sec / 60;
-            int sec = Sec % 60;
+            int min = totalSec / 60;
+            int sec = totalSec % 60;
             GlobalTime(min, sec);
 
         }

@@ -113,23 +113,20 @@ public class LevelsInformation : MonoBehaviour
         {
             StartLevelButton.SetActive(false);
             ErrorRepository.SetActive(true);
-            int res = MapManager.LevelReqRep[id];
             // The parts are joined in reverse order because each is already converted to visual
             // right-to-left order.
             ErrorRepositoryText.text = NBidi.NBidi.LogicalToVisual(" لازم است.") +
-                NBidi.NBidi.LogicalToVisual(res.ToString()) + NBidi.NBidi.LogicalToVisual(" انبار سطح ");
+                NBidi.NBidi.LogicalToVisual(MapManager.LevelReqRep[id].ToString()) + NBidi.NBidi.LogicalToVisual(" انبار سطح ");
         }
         else if (this.GetReqCar(id) > UpgradeManager.activeCar)
         {
             StartLevelButton.SetActive(false);
             ErrorRepository.SetActive(true);
-            int res = GetReqCar(id);
-
             string text = string.Empty;
 
             // Only the values GetReqCar can return above 0 have names. Any other value leaves the
             // vehicle name empty.
-            switch (res)
+            switch (GetReqCar(id))
             {
                 case 3:
                     text = "پیکان";
@@ -151,8 +148,7 @@ public class LevelsInformation : MonoBehaviour
             StartLevelButton.SetActive(false);
             ErrorRepository.SetActive(true);
             string text = string.Empty;
-            int res = GetReqHeli(id);
-            switch (res)
+            switch (GetReqHeli(id))
             {
                 case 2:
                     text = "رعد";

@@ -135,8 +135,7 @@ public class MapManager : MonoBehaviour {
 	void Start () {
         // The statuses are read before any server call, because CallBack_GetLevelStatuse indexes
         // into this array.
-        string str = DataBase.GetSecureString(DataBase.Keys.LevelsStatus, MainMenu.FinalAppleId);
-        LevelStauses = str.Split(',');
+        LevelStauses = DataBase.GetSecureString(DataBase.Keys.LevelsStatus, MainMenu.FinalAppleId).Split(',');
        
         Moneyroot.Ini();
 	    S_S_I_ORoot = S_S_I_O[0].transform.parent.parent.gameObject;
@@ -331,10 +330,9 @@ public class MapManager : MonoBehaviour {
                 }
                 else
                 {
-                    int tmp = int.Parse(scores[socrid]);
                     // Lower is better: a local time of 80 against a server time of 95 is uploaded,
                     // 95 against 80 is not.
-                    if (score < tmp)
+                    if (score < int.Parse(scores[socrid]))
                     {
                         lvl.Add((i+1).ToString());
                         time.Add(score.ToString());
@@ -423,8 +421,7 @@ public class MapManager : MonoBehaviour {
             {
                 Child2.gameObject.SetActive(true);
             }
-	        OneLevel ms = leveltrans.GetComponent<OneLevel>();
-            ms.LevelIndex = i;
+	        leveltrans.GetComponent<OneLevel>().LevelIndex = i;
         }
 
         // The map opens on the season that holds the level after the last one played, and on its

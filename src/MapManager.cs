@@ -937,9 +937,9 @@ public class MapManager : MonoBehaviour {
     private void BackScreenSwap(float Progress, int first, int sec)
     {
         SeasonBack[first].color = Color.white;
-        Color tempColor_First = SeasonBack[sec].color;
+        Color tempColor_Sec = SeasonBack[sec].color;
 
-        SeasonBack[sec].color = new Color(tempColor_First.r, tempColor_First.g, tempColor_First.b, Progress);
+        SeasonBack[sec].color = new Color(tempColor_Sec.r, tempColor_Sec.g, tempColor_Sec.b, Progress);
         SeasonBack[sec].sortingOrder = SeasonBack[first].sortingOrder + 1;
         ProgressSeasonScrolImage(Progress, first, sec);
     }

@@ -137,11 +137,11 @@ public class MoneyScreenManager : MonoBehaviour
 			CoinSectionButton.gameObject.SetActive (true);
 			// Coin packages become container children 0-5, so CoineBoundery is (0, 5).
 			for (int i = 0; i < 6; i++) {
-				RectTransform protectpurchase = GameObject.Instantiate(ProductForPurchase,Vector3.zero,Quaternion.identity) 
+				RectTransform PP_Instance = GameObject.Instantiate(ProductForPurchase,Vector3.zero,Quaternion.identity) 
 					as RectTransform;
-				protectpurchase.parent = PAckageContainer;
-				protectpurchase.localScale = new Vector3 (1.25f, 1.25f, 1f);
-				PurchaseProduct PP = protectpurchase.GetComponent<PurchaseProduct> ();
+				PP_Instance.parent = PAckageContainer;
+				PP_Instance.localScale = new Vector3 (1.25f, 1.25f, 1f);
+				PurchaseProduct PP = PP_Instance.GetComponent<PurchaseProduct> ();
 				PP.Type = PurchaseProduct.PurchaseType.Diamond_To_Coins;
 				PP.ID = i + 1;
 			}
@@ -154,11 +154,11 @@ public class MoneyScreenManager : MonoBehaviour
 			MoneySectionButton.gameObject.SetActive (true);
 			MoneyInScreenRoot.SetActive (true);
 			for (int i = 0; i < 6; i++) {
-				RectTransform protectpurchase = GameObject.Instantiate(ProductForPurchase,Vector3.zero,Quaternion.identity) 
+				RectTransform PP_Instance = GameObject.Instantiate(ProductForPurchase,Vector3.zero,Quaternion.identity) 
 					as RectTransform;
-				protectpurchase.parent = PAckageContainer;
-				protectpurchase.localScale = new Vector3 (1.25f, 1.25f, 1f);
-				PurchaseProduct PP = protectpurchase.GetComponent<PurchaseProduct> ();
+				PP_Instance.parent = PAckageContainer;
+				PP_Instance.localScale = new Vector3 (1.25f, 1.25f, 1f);
+				PurchaseProduct PP = PP_Instance.GetComponent<PurchaseProduct> ();
 				PP.Type = PurchaseProduct.PurchaseType.Diamond_To_Money;
 				PP.ID = i + 1;
 			}
@@ -358,8 +358,7 @@ public class MoneyScreenManager : MonoBehaviour
 		// The reply is expected to be a JSON object with a "store" key.
 		if (www.error == null) {
 			var N = OneSignalPush.MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
-			string sub = N["store"].ToString ();
-			LastDownloadStatuse = sub;
+			LastDownloadStatuse = N["store"].ToString ();
 			DownloadSucces = true;
 			print ("heavyDownload finished");
 		} else {

@@ -268,8 +268,8 @@ public class TechnologyManager : MonoBehaviour
 		
 		for (int j = 0; j < Factorysort.Length; j++) {
 			int id = Factorysort[j];
-			// topos is the factory's index in the Factoris array, not its display position.
-			int topos = FactorisDic[id];
+			// factoryIndex is the factory's index in the Factoris array, not its display position.
+			int factoryIndex = FactorisDic[id];
 			Transform go = null;
 			
 			// Factory 3 uses its own prefab, and factories 12, 17 and 20 share another; all other
@@ -288,10 +288,10 @@ public class TechnologyManager : MonoBehaviour
 			
 			
 			Text T_Name = go.FindChild("Title").GetChild(0).GetComponent<Text>();
-			T_Name.text = NBidi.NBidi.LogicalToVisual(Factoris[topos].Name ).Replace('_',(char) 157) ;
+			T_Name.text = NBidi.NBidi.LogicalToVisual(Factoris[factoryIndex].Name ).Replace('_',(char) 157) ;
 			
-			for (int i = 0; i < Factoris[topos].Products.Length; i++) {
-				int prid = Factoris[topos].Products[i];
+			for (int i = 0; i < Factoris[factoryIndex].Products.Length; i++) {
+				int prid = Factoris[factoryIndex].Products[i];
 				int [] requires = GetProductRequirement(prid);
 				if (requires == null) { continue ; }
 				Transform productRoot = go.FindChild("Products") ;

@@ -28,7 +28,7 @@ public class TruckHudMove : MonoBehaviour {
 	float TotalTime ;
 	Animator _Animator ;
 	float rate ;
-	float fff ;
+	float progress ;
 	// Counts the trips, so the timers of an earlier trip leave a later one alone.
 	int Trip ;
 	void Start () {
@@ -52,21 +52,21 @@ public class TruckHudMove : MonoBehaviour {
 	void Update () {
 
 		if (IsActive) {
-			// fff runs from 0 to 1 over each half trip. It is not clamped, so Lerp stops at the
+			// progress runs from 0 to 1 over each half trip. It is not clamped, so Lerp stops at the
 			// endpoint if a frame overshoots.
-			fff += Time.deltaTime * rate ;
+			progress += Time.deltaTime * rate ;
 
 			if (ISRaft) {
-				Vector2 CC = Vector2.Lerp (StartPOs.anchoredPosition , EndPos.anchoredPosition , fff) ;
-				thisTransform.anchoredPosition = new Vector3 (CC.x , Ybackup , 0);
+				Vector2 pos = Vector2.Lerp (StartPOs.anchoredPosition , EndPos.anchoredPosition , progress) ;
+				thisTransform.anchoredPosition = new Vector3 (pos.x , Ybackup , 0);
 			} else {
 
-				Vector2 CC = Vector2.Lerp(EndPos.anchoredPosition,StartPOs.anchoredPosition, fff) ;
-				thisTransform.anchoredPosition = new Vector3 (CC.x , Ybackup , 0);
+				Vector2 pos = Vector2.Lerp(EndPos.anchoredPosition,StartPOs.anchoredPosition, progress) ;
+				thisTransform.anchoredPosition = new Vector3 (pos.x , Ybackup , 0);
 
 			}
 		} else {
-			fff = 0 ;
+			progress = 0 ;
 		}
 	}
 	/// <summary>
@@ -85,24 +85,24 @@ public class TruckHudMove : MonoBehaviour {
 		ISRaft = true ;
 		StartTime = Time.time ;
 		TotalTime = _time ;
-		// Each leg takes half the total time. For example, _time 6 gives rate 1/3, so fff reaches
+		// Each leg takes half the total time. For example, _time 6 gives rate 1/3, so progress reaches
 		// 1 after 3 s.
 		rate = 1.0f / (TotalTime / 2) ;
 		if (_Animator) {
 			_Animator.SetTrigger ("Play");
 		}
-		// At the halfway point the direction flips, fff resets, and the body is mirrored around Y.
+		// At the halfway point the direction flips, progress resets, and the body is mirrored around Y.
 		int trip = ++Trip ;
 		MyTime.IInvoke (()=>{
 			if (trip != Trip) return ;
 			ISRaft = false ;
-			fff = 0 ;
+			progress = 0 ;
 			thisTransform.rotation = Quaternion.Euler (0,180,0);
 			if (valueText) {
 				thisTransform.FindChild ("Image").GetChild (0).GetComponent<RectTransform>().rotation = Quaternion.Euler (0,0,0);
 			}} , _time/2);
 		// At the end the vehicle stops, the amount label is hidden and the animator returns to
-		// idle. Update resets fff while inactive.
+		// idle. Update resets progress while inactive.
 		MyTime.IInvoke (()=>{
 			if (trip != Trip) return ;
 			ISRaft = false ;
@@ -138,7 +138,7 @@ public class TruckHudMove : MonoBehaviour {
 		MyTime.IInvoke (()=>{
 			if (trip != Trip) return ;
 			ISRaft = false ;
-			fff = 0 ;
+			progress = 0 ;
 			thisTransform.rotation = Quaternion.Euler (0,180,0);
 		} , _time/2);
 		MyTime.IInvoke (()=>{
@@ -273,7 +273,7 @@ public class TruckHudMove : MonoBehaviour {
 				
 			}
             StartTime = Time.time;
-            StartCoroutine(Move((Vector3)EndPos.anchoredPosition, (Vector3)StartPOs.anchoredPosition, TotalTime/2));
+            StartCoroutine(Move(EndPos.anchoredPosition, StartPOs.anchoredPosition, TotalTime/2));
 			
 		} else {
 			StopTheCAr ();

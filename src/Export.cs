@@ -33,17 +33,16 @@ public class Export : MonoBehaviour
 	{
 		// Active car id is kept as a secure string and parsed here; a non-numeric value throws.
 		int id = int.Parse(DataBase.GetSecureString(DataBase.Keys.ActiveCar,MainMenu.FinalAppleId));
-		UpgradeManager.CarDetail temp = UpgradeManager.Car_GetCar(id);
+		UpgradeManager.CarDetail car = UpgradeManager.Car_GetCar(id);
 		// Level fields are 1-based, so level 1 reads index 0.
-		Capacity = temp.Capacity[temp.level-1];
+		Capacity = car.Capacity[car.level-1];
 
-		SlotsNumber = temp.SlotsNumber[temp.level-1];
+		SlotsNumber = car.SlotsNumber[car.level-1];
 
-		TimeToArrivel = temp.Speeds[temp.SpeedLevel-1];
-		float n = (float)Capacity/(float)SlotsNumber;
+		TimeToArrivel = car.Speeds[car.SpeedLevel-1];
 		// Rounded up so all slots together hold at least Capacity; e.g. 10 capacity in 3 slots
 		// gives 4 per slot.
-		CapacityPerSlot = (int)(Mathf.Ceil(n));
+		CapacityPerSlot = (int)(Mathf.Ceil((float)Capacity/SlotsNumber));
 
 		Slots = new List<List<int>>();
 
@@ -83,8 +82,7 @@ public class Export : MonoBehaviour
 		else{
 			// With no matching slot, new slots needed are offset divided by slot size, rounded up;
 			// e.g. 5 items at 4 per slot need 2.
-			float n = offset / CapacityPerSlot;
-			if(Slots.Count + Mathf.Ceil(n) > SlotsNumber){
+			if(Slots.Count + Mathf.Ceil(offset / CapacityPerSlot) > SlotsNumber){
 				return false;
 			}
 		}

@@ -137,13 +137,13 @@ public class End_G_P_M : MonoBehaviour
         // - 1.
         index = int.Parse(Levels.Instance.GetSceneName());
 
-        var x = Levels.LevelStauses[index - 1];
+        var levelStatus = Levels.LevelStauses[index - 1];
 
        
         // Maps the stored status to a prize stage: "4" gives stage 1, "3" gives 2, "2" gives 3 and
         // "1" gives 4. This matches the stages each IniFor handler uses, so LastPrize is the prize
         // already earned on this level.
-        LastPrize = GameGoal.Instance.GetPrizeinStage(5 - int.Parse(x));
+        LastPrize = GameGoal.Instance.GetPrizeinStage(5 - int.Parse(levelStatus));
 
        EndTitile.text = Levels.Instance.GetSceneName () + NBidi.NBidi.LogicalToVisual ("پایان مرحله");
 
@@ -277,18 +277,18 @@ public class End_G_P_M : MonoBehaviour
 
             // This indexes the same array Levels holds. Writing a new best time here changes
             // Levels' data before it is saved in the last step.
-            var x = Levels.DatabaseTotalSecArry;
+            var bestTimes = Levels.DatabaseTotalSecArry;
 
 
 
-            int TotalSecholder = int.Parse(x[index - 1]);
+            int TotalSecholder = int.Parse(bestTimes[index - 1]);
 
 
-            var WW = NewHighScore.GetComponent<RectTransform>();
+            var highScoreRect = NewHighScore.GetComponent<RectTransform>();
 
 
-            var Center9 = WW.rect.center;
-            var Global = WW.transform.TransformPoint(Center9);
+            var Center9 = highScoreRect.rect.center;
+            var Global = highScoreRect.transform.TransformPoint(Center9);
 
 
 
@@ -298,7 +298,7 @@ public class End_G_P_M : MonoBehaviour
             // was 3599.
             if (Finished_TotalSec < TotalSecholder)
             {
-                x[index - 1] = Finished_TotalSec.ToString();
+                bestTimes[index - 1] = Finished_TotalSec.ToString();
                 if (TotalSecholder != 3599)
                     EndCoin += 20;
                 NewBestSpineRoot.SetActive(true);
@@ -331,9 +331,9 @@ public class End_G_P_M : MonoBehaviour
 
             // The HUD canvas is switched to camera space on the "WinPage" sorting layer so it
             // sorts with the results page.
-            var ss = Hud_Manager.Instance.transform.GetComponent<Canvas>();
-            ss.renderMode = RenderMode.ScreenSpaceCamera;
-            ss.sortingLayerName = "WinPage";
+            var hudCanvas = Hud_Manager.Instance.transform.GetComponent<Canvas>();
+            hudCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+            hudCanvas.sortingLayerName = "WinPage";
 
             WinPageManager.Instance.Activate_FireWorks();
 
@@ -493,7 +493,7 @@ public class End_G_P_M : MonoBehaviour
 
                     // Written even when no best time was set. The array then holds the old values
                     // unchanged.
-                    DataBase.SetSecureString(DataBase.Keys.LevelTimeStatue, String.Join(",", x), MainMenu.FinalAppleId);
+                    DataBase.SetSecureString(DataBase.Keys.LevelTimeStatue, String.Join(",", bestTimes), MainMenu.FinalAppleId);
 
 
                         DataBase.SetSecureString(DataBase.Keys.Coins, (MoneyManager.Instance.GetCurrentCoins()).ToString(), MainMenu.FinalAppleId);
@@ -501,16 +501,16 @@ public class End_G_P_M : MonoBehaviour
                     DataBase.SetSecureString(DataBase.Keys.Diamonds, (MoneyManager.Instance.GetCurrentDiamonds()).ToString(), MainMenu.FinalAppleId);
 
 
-                    var y = Levels.LevelStauses;
+                    var levelStatuses = Levels.LevelStauses;
 
                     var CheakLevelStateHolder = int.Parse(LevelStatusholder);
-                    var CureenrLevelSstate = int.Parse(y[index - 1]);
+                    var CureenrLevelSstate = int.Parse(levelStatuses[index - 1]);
 
                     // The stored medal status only ever rises. A worse finish never lowers it.
                     if (CheakLevelStateHolder > CureenrLevelSstate)
                     {
-                        y[index - 1] = LevelStatusholder;
-                        DataBase.SetSecureString(DataBase.Keys.LevelsStatus, String.Join(",", y), MainMenu.FinalAppleId);
+                        levelStatuses[index - 1] = LevelStatusholder;
+                        DataBase.SetSecureString(DataBase.Keys.LevelsStatus, String.Join(",", levelStatuses), MainMenu.FinalAppleId);
                     }
 
 
@@ -621,8 +621,7 @@ public class End_G_P_M : MonoBehaviour
 
                 reminders += temp;
                 q = (int)(reminders / eachIncreatorIn1);
-                var r = (reminders % eachIncreatorIn1);
-                reminders = r;
+                reminders = reminders % eachIncreatorIn1;
 
 
                 Value += q;
@@ -658,12 +657,12 @@ public class End_G_P_M : MonoBehaviour
         BTime_Value[2] = (Min % 10).ToString(); //Min % 10
         BTime_Value[3] = (Min / 10).ToString(); //MIn / 10
 
-        var X = GameGoal.Instance.GetPrizeinStage(1);
+        var prize = GameGoal.Instance.GetPrizeinStage(1);
         // The reward is only the part of this medal's prize not already earned on an earlier run.
         // For example, a prize of 30 with a last prize of 10 gives 20. A lower medal than before
         // gives 0.
-        EndCoin = Mathf.Clamp(X.Coin - LastPrize.Coin, 0, X.Coin);
-        EndDiamond = Mathf.Clamp(X.Diamond - LastPrize.Diamond, 0, X.Diamond);
+        EndCoin = Mathf.Clamp(prize.Coin - LastPrize.Coin, 0, prize.Coin);
+        EndDiamond = Mathf.Clamp(prize.Diamond - LastPrize.Diamond, 0, prize.Diamond);
 
         LevelStatusholder = "4";
 
@@ -691,9 +690,9 @@ public class End_G_P_M : MonoBehaviour
 
         Medal.sprite = Hud_Manager.Instance.SelverMedal;
 
-        var X = GameGoal.Instance.GetPrizeinStage(2);
-        EndCoin = Mathf.Clamp(X.Coin - LastPrize.Coin, 0, X.Coin);
-        EndDiamond = Mathf.Clamp(X.Diamond - LastPrize.Diamond, 0, X.Diamond);
+        var prize = GameGoal.Instance.GetPrizeinStage(2);
+        EndCoin = Mathf.Clamp(prize.Coin - LastPrize.Coin, 0, prize.Coin);
+        EndDiamond = Mathf.Clamp(prize.Diamond - LastPrize.Diamond, 0, prize.Diamond);
         LevelStatusholder = "3";
 
         Finished_TotalSec = Min * 60 + Sec;
@@ -721,9 +720,9 @@ public class End_G_P_M : MonoBehaviour
 
         Medal.sprite = Hud_Manager.Instance.BronzeMedal;
 
-        var X = GameGoal.Instance.GetPrizeinStage(3);
-        EndCoin = Mathf.Clamp(X.Coin - LastPrize.Coin, 0, X.Coin);
-        EndDiamond = Mathf.Clamp(X.Diamond - LastPrize.Diamond, 0, X.Diamond);
+        var prize = GameGoal.Instance.GetPrizeinStage(3);
+        EndCoin = Mathf.Clamp(prize.Coin - LastPrize.Coin, 0, prize.Coin);
+        EndDiamond = Mathf.Clamp(prize.Diamond - LastPrize.Diamond, 0, prize.Diamond);
         LevelStatusholder = "2";
 
         Finished_TotalSec = Min * 60 + Sec;
@@ -746,9 +745,9 @@ public class End_G_P_M : MonoBehaviour
 
         Medal.sprite = Hud_Manager.Instance.MetalMedal;
 
-        var X = GameGoal.Instance.GetPrizeinStage(4);
-        EndCoin = Mathf.Clamp(X.Coin - LastPrize.Coin, 0, X.Coin);
-        EndDiamond = Mathf.Clamp(X.Diamond - LastPrize.Diamond, 0, X.Diamond);
+        var prize = GameGoal.Instance.GetPrizeinStage(4);
+        EndCoin = Mathf.Clamp(prize.Coin - LastPrize.Coin, 0, prize.Coin);
+        EndDiamond = Mathf.Clamp(prize.Diamond - LastPrize.Diamond, 0, prize.Diamond);
         LevelStatusholder = "1";
         Finished_TotalSec = Min * 60 + Sec;
 

@@ -94,8 +94,7 @@ public class GameTimeManager : MonoBehaviour {
 	public string GetCurrentTime()
 	{
 		// No zero padding, e.g. "1 : 5".
-		string s =Min.ToString()  +" : " + Sec.ToString();
-		return s;
+		return Min.ToString()  +" : " + Sec.ToString();
 	}
 	public int GetCurrentMin()
 	{

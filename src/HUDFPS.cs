@@ -44,8 +44,7 @@ public class HUDFPS : MonoBehaviour
 		{
 			// display two fractional digits (f2 format)
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2} FPS",fps);
-			guiText.text = format;
+			guiText.text = System.String.Format("{0:F2} FPS",fps);
 			
 			// Below 10 shows red, 10 up to 30 yellow, 30 and above green.
 			if(fps < 10)
@@ -61,9 +60,9 @@ public class HUDFPS : MonoBehaviour
 			frames = 0;
 
 			// 1048576 bytes are one MB, so 52428800 bytes show as "50.00 MB".
-			TotalAlocated.text = ((float)Profiler.GetTotalAllocatedMemory() / 1048576F).ToString("F2") + " MB";
-			TotalReserved.text = ((float)Profiler.GetTotalReservedMemory() / 1048576F).ToString("F2") + " MB";
-			TotalUnused.text = ((float)Profiler.GetTotalUnusedReservedMemory() / 1048576F).ToString("F2") + " MB";
+			TotalAlocated.text = (Profiler.GetTotalAllocatedMemory() / 1048576F).ToString("F2") + " MB";
+			TotalReserved.text = (Profiler.GetTotalReservedMemory() / 1048576F).ToString("F2") + " MB";
+			TotalUnused.text = (Profiler.GetTotalUnusedReservedMemory() / 1048576F).ToString("F2") + " MB";
 
 				
 		}

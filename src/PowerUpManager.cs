@@ -84,7 +84,7 @@ public class PowerUpManager : MonoBehaviour
                 FrozenIcons[0].SetActive(true);
                 FrozenIcons[1].SetActive(true);
                 JuiceUp.Instance.FillImage(FrozenIcons[0].transform.GetChild(0).GetComponent<Image>(),
-                                           20, true, true);
+                                           TimeDuration, true, true);
                 // Lockk0 blocks reselecting the freeze while it runs; after 20 seconds time
                 // restarts, the freeze is deselected and its button is hidden.
                 GameTime.StopTime();
@@ -108,7 +108,7 @@ public class PowerUpManager : MonoBehaviour
 
                      FrozenIcons[0].SetActive(false);
                      FrozenIcons[1].SetActive(false);
-                }, 20);
+                }, TimeDuration);
             }
 			else
 			{

@@ -181,7 +181,7 @@ public class GameGoal : MonoBehaviour
 
     }
     /// <summary>
-    /// Never called from the shown code. It repeats InitializeGoal's reset and subscription without
+    /// Never called. It repeats InitializeGoal's reset and subscription without
     /// setting Instance or the prize list.
     /// </summary>
     void Startt()

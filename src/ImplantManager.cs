@@ -76,8 +76,7 @@ public class ImplantManager : MonoBehaviour
     /// </summary>
     public void SetCorrectFarmer(int id)
     {
-        string name = id.ToString();
-        FarmerPrefab = Resources.Load<Transform>("Farmer/" + name);
+        FarmerPrefab = Resources.Load<Transform>("Farmer/" + id.ToString());
     }
 
     private void SegmentINi()

@@ -112,23 +112,23 @@ public class ImplantManager2 : MonoBehaviour {
 		if(Time.time - LastTimes[id-1] <= 0.5f)
 			return;
 		
-		int segmentid = SegmentIndex(id);
-		if(segments[segmentid].state == Segment.State.Free) {
+		int segmentIndex = SegmentIndex(id);
+		if(segments[segmentIndex].state == Segment.State.Free) {
 			if(SeedManager.Instance.IsASeedSelected()) {
 				Seed seed = SeedManager.Instance.GetSelectedSeed();
 			if(MoneyManager.Instance.Decrease(seed.Value)) {
 					AudioManager.Instance.PlayEffect(SeedOnGround, audio, 1,true);
-					segments[segmentid].seed = seed;
-					segments[segmentid].SetBusy();
+					segments[segmentIndex].seed = seed;
+					segments[segmentIndex].SetBusy();
 					ImplantOrder(id);	
 					_animation.ImplanetPlay();
 				}
 			}
-		} else if(segments[segmentid].state == Segment.State.WaitingToBardasht) {
+		} else if(segments[segmentIndex].state == Segment.State.WaitingToBardasht) {
 			// The state is set to Bardasht before ordering, so further taps on this plot match
 			// neither branch until the plot changes state again.
-			segments[segmentid].ToDoImage.renderer.enabled = true;
-			segments[segmentid].state = Segment.State.Bardasht;
+			segments[segmentIndex].ToDoImage.renderer.enabled = true;
+			segments[segmentIndex].state = Segment.State.Bardasht;
 			BardashtOrder(id);
 		}
 		// This is stamped even when the tap did nothing, so any tap starts a new 0.5 s wait for
@@ -279,13 +279,13 @@ public class ImplantManager2 : MonoBehaviour {
 	/// The id must belong to a plot here; an unknown id gives index -1.
 	/// </summary>
 	public bool IsSegmentATree(int segmementID) {
-		int id = SegmentIndex(segmementID);
-		return segments[id].IsItATree();
+		int index = SegmentIndex(segmementID);
+		return segments[index].IsItATree();
 	}
 
 	public Color GetSegmentColor(int segmementID) {
-		int id = SegmentIndex(segmementID);
-		return segments[id].seed.GetSeddColor();
+		int index = SegmentIndex(segmementID);
+		return segments[index].seed.GetSeddColor();
 	}
 
 	public void OnBuyFarmClicked() {

@@ -154,8 +154,7 @@ public class PoolManager : MonoBehaviour
 			Transform T = Instantiate (SeedManager.Instance.GetASeed (id).GetPlanetPrefab (), Vector3.zero, Quaternion.identity) as Transform;
 			T.parent = ObjectsParent;
 			T.gameObject.SetActive (false);
-            PoolInfo PF = new PoolInfo(id, T);
-            temp.Add(PF);
+            temp.Add(new PoolInfo(id, T));
         }	
 		
 		Plant_Objects.Add (id, temp);
@@ -175,8 +174,7 @@ public class PoolManager : MonoBehaviour
 				Transform T = Instantiate (SeedManager.Instance.GetASeed (id[j]).GetPlanetPrefab (), Vector3.zero, Quaternion.identity) as Transform;
 				T.parent = ObjectsParent;
 				T.gameObject.SetActive (false);
-				PoolInfo PF = new PoolInfo (id[j], T);
-				temp.Add (PF);
+				temp.Add (new PoolInfo (id[j], T));
 
 			}
 			

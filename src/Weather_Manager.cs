@@ -21,7 +21,7 @@ public class Weather_Manager : MonoBehaviour {
         // The season is read once in Start; a change in season later has no effect on the loaded
         // weather.
         Levels.Season season = Levels.Instance.GetSeason();
-       Transform swThisC;
+       Transform weather;
         switch (season)
         { 
             case Levels.Season.spring:
@@ -30,19 +30,19 @@ public class Weather_Manager : MonoBehaviour {
                 // carry the matching weather component, or GetComponent returns null.
                 WeatherPrefab = (Transform)Resources.Load("Weather_Spring", typeof(Transform));
                 SeasonBack.sprite = Resources.Load<Sprite>("BackGround/0");
-                swThisC = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
+                weather = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
                 // Parenting to the manager keeps the spawned weather under this object in the
                 // hierarchy.
-                swThisC.parent=this.transform;
-                Weather_Spring spring = swThisC.GetComponent<Weather_Spring>();
+                weather.parent=this.transform;
+                Weather_Spring spring = weather.GetComponent<Weather_Spring>();
                  spring.Initilize();
             break;
             case Levels.Season.summer:
                 SeasonBack.sprite = Resources.Load<Sprite>("BackGround/1");
                 WeatherPrefab = (Transform)Resources.Load("Weather_Summer", typeof(Transform));
-                swThisC = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
-                swThisC.parent = this.transform;
-                Weather_Summer summer = swThisC.GetComponent<Weather_Summer>();
+                weather = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
+                weather.parent = this.transform;
+                Weather_Summer summer = weather.GetComponent<Weather_Summer>();
                 summer.Initilize();
             break;
             case Levels.Season.fall:
@@ -51,18 +51,18 @@ public class Weather_Manager : MonoBehaviour {
                     // it as set in the scene.
                     NardeRoot.SetActive(true);
                 WeatherPrefab = (Transform)Resources.Load("Weather_Fall", typeof(Transform));
-                swThisC = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
-                swThisC.parent = this.transform;
-                Weather_Fall Fall = swThisC.GetComponent<Weather_Fall>();
+                weather = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
+                weather.parent = this.transform;
+                Weather_Fall Fall = weather.GetComponent<Weather_Fall>();
                 Fall.Initilize();
             break;
             case Levels.Season.winter:
                     NardeRoot.SetActive(true);
                 SeasonBack.sprite = Resources.Load<Sprite>("BackGround/3");
                 WeatherPrefab = (Transform)Resources.Load("Weather_Winter", typeof(Transform));
-                swThisC = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
-                swThisC.parent = this.transform;
-                Weather_Winter Winter = swThisC.GetComponent<Weather_Winter>();
+                weather = (Transform)Instantiate(WeatherPrefab, Vector2.zero, Quaternion.identity);
+                weather.parent = this.transform;
+                Weather_Winter Winter = weather.GetComponent<Weather_Winter>();
                 Winter.Initilize();
             break;
 

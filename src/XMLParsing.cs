@@ -94,8 +94,7 @@ public class XMLParsing : MonoBehaviour {
 
 					Levelwithid.IniProducts = iniItems;
 				} else {
-					SortedList<int, int> iniItems = new SortedList<int, int>();
-					Levelwithid.IniProducts = iniItems;
+					Levelwithid.IniProducts = new SortedList<int, int>();
 				}
 
 				XmlNode GameGoalitem = xmlElement.SelectSingleNode("GameGoal");
@@ -119,8 +118,7 @@ public class XMLParsing : MonoBehaviour {
 					Levelwithid.GameGoals = Producst;					
 				} else
 				{
-					GameGoal.Producsts[] Producst = new GameGoal.Producsts[0];					
-					Levelwithid.GameGoals = Producst;
+					Levelwithid.GameGoals = new GameGoal.Producsts[0];
 				}
 
 				XmlNode IniSeedNode = xmlElement.SelectSingleNode("IniSeeds");
@@ -163,8 +161,7 @@ public class XMLParsing : MonoBehaviour {
 				// Each '/' segment needs at least two comma-separated integers. For example,
 				// "100,2/250,5" gives two prizes (100 coins, 2 diamonds) and (250 coins, 5
 				// diamonds). An empty segment or a missing comma throws.
-				string tmp = PrizeList.InnerText; // "Coin1,Diamond1/Coin2,Diamond2/Coin3,Diamond3"
-				string[] strPrizes = tmp.Split(new char[] { '/' });
+				string[] strPrizes = PrizeList.InnerText.Split(new char[] { '/' }); // "Coin1,Diamond1/Coin2,Diamond2/Coin3,Diamond3"
 				List<GameGoal.Prize> prizes = new List<GameGoal.Prize>();
 				foreach(string strprz in strPrizes)
 				{
@@ -205,9 +202,8 @@ public class XMLParsing : MonoBehaviour {
 			XmlDocument root = loadXMLFromAssest ("VersionXml");
 			
 			XmlNode versionCode = root.SelectSingleNode("VersionCode");
-			string resualt = versionCode.InnerText;
 
-			return resualt;  
+			return versionCode.InnerText;  
 	}
 	
 	public static ProductManager.Product readXml_Products(int productId)

@@ -185,32 +185,32 @@ public class TechnologyManager : MonoBehaviour
 						
 					case 1 : 
 						
-						Transform Prthis = Instantiate(Product_0,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot;
-						Prthis.localScale = new Vector3 (1,1,1);
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(prid);
+						Transform productRow = Instantiate(Product_0,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot;
+						productRow.localScale = new Vector3 (1,1,1);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(prid);
 						break;
 						
 					case 2 : 
 						
-						Prthis = Instantiate(Product_1,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot;
-						Prthis.localScale = new Vector3 (1,1,1);
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
-						Prthis.GetChild(4).GetComponent<Image>().sprite = GetProductImage(prid);
+						productRow = Instantiate(Product_1,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot;
+						productRow.localScale = new Vector3 (1,1,1);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
+						productRow.GetChild(4).GetComponent<Image>().sprite = GetProductImage(prid);
 						break ;
 						
 					case 3 : 
 						
-						Prthis = Instantiate(Product_2,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot ;
-						Prthis.localScale = new Vector3 (1,1,1);
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
-						Prthis.GetChild(4).GetComponent<Image>().sprite = GetProductImage(requires[2]);
-						Prthis.GetChild(6).GetComponent<Image>().sprite = GetProductImage(prid);
+						productRow = Instantiate(Product_2,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot ;
+						productRow.localScale = new Vector3 (1,1,1);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
+						productRow.GetChild(4).GetComponent<Image>().sprite = GetProductImage(requires[2]);
+						productRow.GetChild(6).GetComponent<Image>().sprite = GetProductImage(prid);
 						break ;
 						
 					}
@@ -303,34 +303,34 @@ public class TechnologyManager : MonoBehaviour
 						
 					case 1 : 
 						
-						Transform Prthis = Instantiate(Product_0,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot;
-						Prthis.localScale = new Vector3 (1,1,1);
+						Transform productRow = Instantiate(Product_0,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot;
+						productRow.localScale = new Vector3 (1,1,1);
 						// Children 0, 2, 4 and 6 are the image slots; the odd-numbered children
 						// between them are skipped, so the prefabs must keep that child order.
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(prid);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(prid);
 						break;
 						
 					case 2 : 
 						
-						Prthis = Instantiate(Product_1,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot;
-						Prthis.localScale = new Vector3 (1,1,1);
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
-						Prthis.GetChild(4).GetComponent<Image>().sprite = GetProductImage(prid);
+						productRow = Instantiate(Product_1,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot;
+						productRow.localScale = new Vector3 (1,1,1);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
+						productRow.GetChild(4).GetComponent<Image>().sprite = GetProductImage(prid);
 						break ;
 						
 					case 3 : 
 						
-						Prthis = Instantiate(Product_2,Vector3.zero,Quaternion.identity) as Transform ;
-						Prthis.parent = productRoot ;
-						Prthis.localScale = new Vector3 (1,1,1);
-						Prthis.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
-						Prthis.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
-						Prthis.GetChild(4).GetComponent<Image>().sprite = GetProductImage(requires[2]);
-						Prthis.GetChild(6).GetComponent<Image>().sprite = GetProductImage(prid);
+						productRow = Instantiate(Product_2,Vector3.zero,Quaternion.identity) as Transform ;
+						productRow.parent = productRoot ;
+						productRow.localScale = new Vector3 (1,1,1);
+						productRow.GetChild(0).GetComponent<Image>().sprite = GetProductImage(requires[0]);
+						productRow.GetChild(2).GetComponent<Image>().sprite = GetProductImage(requires[1]);
+						productRow.GetChild(4).GetComponent<Image>().sprite = GetProductImage(requires[2]);
+						productRow.GetChild(6).GetComponent<Image>().sprite = GetProductImage(prid);
 						break ;
 						
 					}

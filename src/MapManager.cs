@@ -363,17 +363,17 @@ public class MapManager : MonoBehaviour {
         string[] splited = str.Split(','); 
 
         //Create Level Button
-        Transform[] levelss = new Transform[120];
+        Transform[] levelButtons = new Transform[120];
         // All 120 buttons are created first, then placed, so each index maps to exactly one
         // button.
         for (int i = 0; i < 120; ++i)
         {
-            levelss[i] = Instantiate(LevelPrefab)as Transform;
+            levelButtons[i] = Instantiate(LevelPrefab)as Transform;
         }
         //Initilize Them 
         for (int i = 1; i <= 120; ++i)
         {
-            var leveltrans = levelss[i - 1];
+            var leveltrans = levelButtons[i - 1];
             var Child = leveltrans.GetChild(1);//Ok Button
             var Child2 = leveltrans.GetChild(0);//Lock Button
             
@@ -557,10 +557,10 @@ public class MapManager : MonoBehaviour {
             }
 
             // Stored times are whole seconds: 125 becomes 2 minutes and 5 seconds.
-            int timeesss = int.Parse(LevelTimes[ActiveLevel - 1]);
+            int bestTime = int.Parse(LevelTimes[ActiveLevel - 1]);
             
-            int minutes = timeesss/60;
-            int seconds = timeesss%60;
+            int minutes = bestTime/60;
+            int seconds = bestTime%60;
 
             LevelsInformation.Instance.CreateLevel(ActiveLevel , minutes , seconds);
             if (Tutorial.Instance)

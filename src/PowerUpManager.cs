@@ -8,7 +8,7 @@ public class PowerUpManager : MonoBehaviour
 
 	
 	/// <summary>
-	/// Prices shown in the dialog; OnBuyButtonClicked itself spends the literal 2.
+	/// Prices shown in the dialog and spent by OnBuyButtonClicked.
 	/// </summary>
 	private const int CostTime = 2;
 	private const int CostAnbar = 2;
@@ -78,7 +78,7 @@ public class PowerUpManager : MonoBehaviour
 		Pouse.Instance.ResumeLogic();
 		if (IsSelected[0])
 		{
-			if (MoneyManager.Instance.TrySpend(2))
+			if (MoneyManager.Instance.TrySpend(CostTime))
 			{
                 OkScreenRoot.SetActive(false);
                 FrozenIcons[0].SetActive(true);
@@ -119,7 +119,7 @@ public class PowerUpManager : MonoBehaviour
 		}
 		else
 		{
-			if (MoneyManager.Instance.TrySpend(2))
+			if (MoneyManager.Instance.TrySpend(CostAnbar))
 			{
 				OkScreenRoot.SetActive(false);
 				PowerUps[1].parent.gameObject.SetActive(false);

@@ -97,7 +97,7 @@ public class Weather_Spring : MonoBehaviour {
 
     void Spring_Type_2()
     {
-        // This type and type 3 divide by 13.0f, so the unit keeps its fraction, unlike type 1.
+        // The unit is a thirteenth of Weather_Length, here and in type 3.
         float DrPeper = Weather_Length / 13.0f;
         float sunny1 = DrPeper * 1;
         float thunder = 2.0f;

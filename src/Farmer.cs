@@ -63,8 +63,6 @@ public class Farmer: MonoBehaviour {
         SetActive(false);
         _rotate.SetLeftToRight();
 
-        Vector3 pos = _transform.position;
-
         _collider = GetComponent<BoxCollider2D>();
         _collider.enabled = true;
 

@@ -147,8 +147,7 @@ public class ImplantManager : MonoBehaviour
         }
         else
         {
-            Operation o = new Operation();
-            o = Operations.Dequeue();
+            Operation o = Operations.Dequeue();
             if (o.type == OperationType.Bardasht)
             {
                 BardashtOrder(o.SegmentID);

@@ -212,8 +212,7 @@ public class ImplantManager2 : MonoBehaviour {
 		if(Operations.Count == 0)
 			return;
 
-		Operation ope = new Operation();
-		ope = Operations.Dequeue();
+		Operation ope = Operations.Dequeue();
 		if(ope.type == OperationType.Bardasht) {
 			BardashtOrder(ope.SegmentID);
 		}else {

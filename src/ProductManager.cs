@@ -79,8 +79,6 @@ public class ProductManager : MonoBehaviour {
 				}
 			}
 		}
-		// The ToArray result replaces this allocation, so only the deduplicated list survives.
-		products = new Product[obj.Count];
 		products = obj.ToArray();
 	}
 

@@ -222,8 +222,7 @@ public class TechnologyManager : MonoBehaviour
 			Image i_1 =  factories_Root.GetChild(0).GetComponent<Image>();
 			Image i_2 =  factories_Root.GetChild(2).GetComponent<Image>();
 			Image i_3 =  factories_Root.GetChild(4).GetComponent<Image>();
-			Sprite[] sprt = new Sprite[3];
-			sprt = GetFactoryImages(id);
+			Sprite[] sprt = GetFactoryImages(id);
 			i_1.sprite = sprt[0];
 			i_2.sprite = sprt[1];
 			i_3.sprite = sprt[2];
@@ -342,8 +341,7 @@ public class TechnologyManager : MonoBehaviour
 			Image i_1 =  factories_Root.GetChild(0).GetComponent<Image>();
 			Image i_2 =  factories_Root.GetChild(2).GetComponent<Image>();
 			Image i_3 =  factories_Root.GetChild(4).GetComponent<Image>();
-			Sprite[] sprt = new Sprite[3];
-			sprt = GetFactoryImages(id);
+			Sprite[] sprt = GetFactoryImages(id);
 			i_1.sprite = sprt[0];
 			i_2.sprite = sprt[1];
 			i_3.sprite = sprt[2];

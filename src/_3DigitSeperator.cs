@@ -51,7 +51,6 @@ public class _3DigitSeperator : MonoBehaviour
 				return number;
 			}
 			StringBuilder sb = new StringBuilder();
-			int count = number.Length;
 			string tmpnum = number;
 			// Takes three digits at a time from the right, e.g. "1234567" becomes "1 , 234 , 567";
 			// a minus sign is not a digit. Formatted output no longer parses as an int, so a later

@@ -19,7 +19,7 @@ public class LevelsInformation : MonoBehaviour
     public Text[] GlobalTimeDigits;
     public Text BestPlayerName;
     public Text LevelRank, GlobalRank;
-    private RankPlayer BestPlayers;
+    private RankPlayer BestPlayer;
     public GameObject GlobalRoot, RegisterRoot, ConnectionError;
     public GameObject GetRankButton;
     private Stopwatch watch;
@@ -38,7 +38,7 @@ public class LevelsInformation : MonoBehaviour
 
     void Start()
     {
-        BestPlayers = new RankPlayer();
+        BestPlayer = new RankPlayer();
     }
 
     void Update()
@@ -258,7 +258,7 @@ public class LevelsInformation : MonoBehaviour
         IsONLINE = true;
     }
 
-    public void SetBestPlayerGlobal(RankPlayer bestPlayers)
+    public void SetBestPlayerGlobal(RankPlayer bestPlayer)
     {
         if (RegisterManager.username == "-1")
         {
@@ -273,14 +273,14 @@ public class LevelsInformation : MonoBehaviour
             ConnectionError.SetActive(false);
         }
         IsONLINE = true;
-        BestPlayers = bestPlayers;
+        BestPlayer = bestPlayer;
 
         // An empty name or time means the level has no best player. Time is whole seconds. For
         // example, 125 gives min 2 and sec 5, shown as 02:05.
-        if (bestPlayers.Name != string.Empty && bestPlayers.Time != string.Empty)
+        if (bestPlayer.Name != string.Empty && bestPlayer.Time != string.Empty)
         {
-            int totalSec = int.Parse(bestPlayers.Time);
-            BestPlayerName.text = bestPlayers.Name;
+            int totalSec = int.Parse(bestPlayer.Time);
+            BestPlayerName.text = bestPlayer.Name;
 
             int min = totalSec / 60;
             int sec = totalSec % 60;

@@ -511,9 +511,9 @@ public class MapManager : MonoBehaviour {
         }
     }
     
-    void CallBack_GetBestPlayer(Client.RankPlayer bestPlayers)
+    void CallBack_GetBestPlayer(Client.RankPlayer bestPlayer)
     {
-        LevelsInformation.Instance.SetBestPlayerGlobal(bestPlayers);
+        LevelsInformation.Instance.SetBestPlayerGlobal(bestPlayer);
     }
     
     void CallBack_GetPlayerRank(string levelrank , string globalrank )

@@ -34,7 +34,6 @@ public class RotateArPlanet : MonoBehaviour {
 	{
 		while(true)
 		{
-			inputmag = 0;
 			inputmag = translationSpeed * Time.deltaTime;
 			// Speed is per second. At 10 units and 60 fps, each frame moves about 0.17 units along
 			// the local right.
@@ -47,8 +46,6 @@ public class RotateArPlanet : MonoBehaviour {
 	{
 		while(true)
 		{
-			var targetPosition = _transform.position - centre.position;
-			surfaceNormal = targetPosition + centre.position - centre.position;
 			surfaceNormal = _transform.position - centre.position;
 			surfaceNormal.Normalize ();
 				
@@ -82,14 +79,14 @@ public class RotateArPlanet : MonoBehaviour {
 	{
 		IsLEftToright=false;
 		_transform.rotation= Quaternion.Euler(0,180,0);
-		float inputMag = _transform.lossyScale.z;
+		float scaleZ = _transform.lossyScale.z;
 		// Forcing a negative sign, rather than toggling it, makes repeated calls leave the
 		// mirroring unchanged.
-		if(inputMag>0)
+		if(scaleZ>0)
 		{
-			inputMag *=-1;
+			scaleZ *=-1;
 		}
-		_transform.localScale = new Vector3(_transform.lossyScale.x, _transform.lossyScale.y ,  inputMag);
+		_transform.localScale = new Vector3(_transform.lossyScale.x, _transform.lossyScale.y ,  scaleZ);
 	}
 	
 	public void SetLeftToRight()
@@ -97,13 +94,13 @@ public class RotateArPlanet : MonoBehaviour {
 		IsLEftToright=true;
 		_transform.rotation= Quaternion.Euler(0,0,0);
 		
-		float inputMag = _transform.lossyScale.z;
-		if(inputMag<0)
+		float scaleZ = _transform.lossyScale.z;
+		if(scaleZ<0)
 		{
-			inputMag *=-1;
+			scaleZ *=-1;
 		
 		}	
-		_transform.localScale = new Vector3(_transform.lossyScale.x, _transform.lossyScale.y ,  inputMag);
+		_transform.localScale = new Vector3(_transform.lossyScale.x, _transform.lossyScale.y ,  scaleZ);
 	}
 
 	/// <summary>
